@@ -1,0 +1,8 @@
+public enum DropPropsType {
+
+    /// <summary>
+    /// Deful is 0, the value of any unset field.
+    /// </summary>
+    Deful,
+    SpawnItem
+}

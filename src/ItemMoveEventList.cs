@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ItemMoveEventList : MonoBehaviour {
+
+	private List<ItemMoveEvent> itemMoveEvents = new List<ItemMoveEvent>();
+	
+	/// <summary>
+	/// Each call makes a new host GameObject that is never reused, so the caller owns it.
+	/// </summary>
+	public static ItemMoveEventList GetMoveEventList()
+	{
+		
+		GameObject moveEventHostObj = new GameObject();
+		
+		ItemMoveEventList moveEventList = moveEventHostObj.AddComponent< ItemMoveEventList >();
+
+		return moveEventList;
+	}
+	
+	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
