@@ -131,6 +131,14 @@ public class FllowLineParticles : MonoBehaviour
         return showFllowParticles;
     }
 
+    public void Spawn(Vector3 spawnPosition, List<Vector3> targetVectors)
+    {
+        for (int i = 0; i < targetVectors.Count; i++)
+        {
+            Spawn(spawnPosition, targetVectors[i]);
+        }
+    }
+
     /// <summary>
     /// 隐藏粒子
     /// </summary>

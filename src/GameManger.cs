@@ -1527,7 +1527,7 @@ public class GameManger : MonoBehaviour {
 					else
 						thisSameLattice.Remove(curTouchLattice);
 					
-					FllowParticles.inter.Spawn(itemRoot.transform.TransformPoint(GetLatticeLocalPosition(curTouchLattice)), thisVectors);
+					FllowLineParticles.inter.Spawn(itemRoot.transform.TransformPoint(GetLatticeLocalPosition(curTouchLattice)), thisVectors);
 					yield return new WaitForSeconds(1f);
 					
 					int changeParitrue = 0;
@@ -1617,7 +1617,7 @@ public class GameManger : MonoBehaviour {
 							}
 						}
 					}
-					FllowParticles.inter.Spawn(spawnPosition, targetPos);
+					FllowLineParticles.inter.Spawn(spawnPosition, targetPos);
 					yield return new WaitForSeconds(1f);
 					for(int a = 0; a < sameToPopLattice.Count; a ++)
 					{
@@ -2862,7 +2862,7 @@ public class GameManger : MonoBehaviour {
 			if(onItemDie != null)
 				onItemDie(thisItemUI, 1);
 			
-			thisItemUI.SetItem(defulItem);
+			thisItemUI.SetItem(defulItem, null);
 			
 			if(onItemLoad != null)
 				onItemLoad(thisItemUI);
@@ -4036,7 +4036,7 @@ public class GameManger : MonoBehaviour {
 				}
 				if(thisSameLattice.Count > 0)
 				{
-					FllowParticles.inter.Spawn(itemRoot.transform.TransformPoint(GetLatticeLocalPosition(thisLattice)), targetPositions);
+					FllowLineParticles.inter.Spawn(itemRoot.transform.TransformPoint(GetLatticeLocalPosition(thisLattice)), targetPositions);
 					yield return new WaitForSeconds(1f);
 					//变大特效
 					for(int a = 0;a < thisSameLattice.Count; a++)

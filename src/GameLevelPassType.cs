@@ -1,0 +1,7 @@
+public enum GameLevelPassType {
+	Score,
+	PopItem,
+	PopItemTotal,
+	ScoreAndStepRunOut,
+	Letter
+}

@@ -1,0 +1,4 @@
+public enum GameLevelType {
+	Deful,
+	Diamond
+}

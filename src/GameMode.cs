@@ -1,0 +1,5 @@
+public enum GameMode {
+	PopCompose,
+	Match_3,
+	Line
+}

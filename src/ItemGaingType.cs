@@ -1,0 +1,21 @@
+public enum ItemGaingType {
+	Static,
+	Spawn,
+	OnClick,
+	Clicking,
+	OnSelect,
+	Selecting,
+	OnHighlight,
+	Highlight,
+	CancelSelect,
+	Show,
+	Prompt,
+	CancelPrompt,
+	ToPop,
+	DefulDeath,
+	PlayDeathAnimation,
+	IsDeathOver,
+	IsSpecialTrigger,
+	LevelCompose,
+	LevelComposePlaying
+}

@@ -1,0 +1,5 @@
+public enum ItemMoveType {
+	None,
+	Drop,
+	Switch
+}

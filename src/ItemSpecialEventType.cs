@@ -1,0 +1,7 @@
+public enum ItemSpecialEventType {
+	ReplacedItems,
+	AroundSpawnNewItem,
+	SelfSwitchItem,
+	DoGameOver,
+	AddStep
+}

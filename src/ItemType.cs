@@ -1,0 +1,7 @@
+public enum ItemType {
+	Deful,
+	Normal,
+	PopProps,
+	DropProps,
+	Obstacle
+}

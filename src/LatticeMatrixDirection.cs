@@ -1,0 +1,6 @@
+public enum LatticeMatrixDirection {
+	Up,
+	Down,
+	Left,
+	Right
+}

@@ -1,0 +1,6 @@
+public enum LatticeSpawnItemType {
+	None,
+	DropSpawn,
+	DropEndSpawn,
+	DropUpLatticeItem
+}

@@ -1,0 +1,8 @@
+public enum PopPropsType {
+	Line,
+	HorizontalPop,
+	VerticalPop,
+	Bomb,
+	HightScoreBomb,
+	SamePop
+}

@@ -1,0 +1,67 @@
+// Stand-in for NGUI's panel, grid, scroll view and centring (UIPanel, UIGrid, UIScrollView, UICenterOnChild).
+using UnityEngine;
+
+public class UIPanel : UIRect
+{
+	[SerializeField] float mAlpha = 1f;
+	public Vector4 baseClipRegion;
+	public Vector2 clipOffset;
+
+	public override float alpha
+	{
+		get { return mAlpha; }
+		set { mAlpha = value; }
+	}
+}
+
+public class UIGrid : UIWidgetContainer
+{
+	public enum Arrangement { Horizontal, Vertical }
+
+	public Arrangement arrangement;
+	public int maxPerLine;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+
+	public virtual void Reposition()
+	{
+		int i = 0;
+		foreach (Transform child in transform)
+		{
+			if (!child.gameObject.activeSelf)
+				continue;
+			int line = maxPerLine > 0 ? i / maxPerLine : 0;
+			int pos = maxPerLine > 0 ? i % maxPerLine : i;
+			if (arrangement == Arrangement.Vertical)
+			{
+				int t = line;
+				line = pos;
+				pos = t;
+			}
+			child.localPosition = new Vector3(pos * cellWidth, -line * cellHeight, child.localPosition.z);
+			i++;
+		}
+	}
+}
+
+public class UIScrollView : MonoBehaviour
+{
+	public delegate void OnDragNotification();
+
+	public OnDragNotification onDragStarted;
+	public OnDragNotification onDragFinished;
+	public OnDragNotification onMomentumMove;
+}
+
+// Moves the panel on the same object so the target sits at the centre of its view.
+public class UICenterOnChild : MonoBehaviour
+{
+	public void CenterOn(Transform target)
+	{
+		UIPanel panel = GetComponent<UIPanel>();
+		Vector3 local = transform.InverseTransformPoint(target.position);
+		Vector2 delta = new Vector2(local.x, local.y) - panel.clipOffset;
+		panel.clipOffset += delta;
+		transform.localPosition -= new Vector3(delta.x, delta.y, 0f);
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for NGUI's NGUITools: AddChild clones a prefab (or makes a new widget) under a parent.
+using UnityEngine;
+
+public static class NGUITools
+{
+	public static GameObject AddChild(GameObject parent, GameObject prefab)
+	{
+		GameObject go = (GameObject)Object.Instantiate(prefab);
+		Attach(parent, go);
+		return go;
+	}
+
+	public static T AddChild<T>(GameObject parent) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		Attach(parent, go);
+		return go.AddComponent<T>();
+	}
+
+	static void Attach(GameObject parent, GameObject go)
+	{
+		Transform t = go.transform;
+		t.parent = parent.transform;
+		t.localPosition = Vector3.zero;
+		t.localRotation = Quaternion.identity;
+		t.localScale = Vector3.one;
+		go.layer = parent.layer;
+	}
+}
