@@ -19,6 +19,21 @@ public class UIWidget : UIRect
 		get { return color.a; }
 		set { color.a = value; }
 	}
+
+	// Nothing is seen of a widget that is transparent or inside a transparent panel.
+	internal bool hidden
+	{
+		get
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				UIPanel panel = t.GetComponent<UIPanel>();
+				if (panel != null && panel.alpha < 0.01f)
+					return true;
+			}
+			return color.a < 0.01f;
+		}
+	}
 }
 
 public class UIBasicSprite : UIWidget
@@ -36,7 +51,7 @@ public class UISprite : UIBasicSprite
 
 	internal override string Describe()
 	{
-		return string.IsNullOrEmpty(spriteName) ? null : "sprite " + spriteName;
+		return string.IsNullOrEmpty(spriteName) || hidden ? null : "sprite " + spriteName;
 	}
 }
 
@@ -58,7 +73,7 @@ public class UITexture : UIBasicSprite
 	internal override string Describe()
 	{
 		Texture tex = mainTexture != null ? mainTexture : mMaterial != null ? mMaterial.mainTexture : null;
-		return tex == null ? null : "texture " + tex.name;
+		return tex == null || hidden ? null : "texture " + tex.name;
 	}
 }
 
@@ -68,7 +83,7 @@ public class UILabel : UIWidget
 
 	internal override string Describe()
 	{
-		return string.IsNullOrEmpty(text) ? null : "label \"" + text.Replace("\n", "\\n") + "\"";
+		return string.IsNullOrEmpty(text) || hidden ? null : "label \"" + text.Replace("\n", "\\n") + "\"";
 	}
 }
 
