@@ -12,6 +12,11 @@ public class UIPanel : UIRect
 		get { return mAlpha; }
 		set { mAlpha = value; }
 	}
+
+	internal override bool Unseen(bool own)
+	{
+		return mAlpha < 0.01f;
+	}
 }
 
 public class UIGrid : UIWidgetContainer

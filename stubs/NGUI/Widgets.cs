@@ -34,6 +34,11 @@ public class UIWidget : UIRect
 			return color.a < 0.01f;
 		}
 	}
+
+	internal override bool Unseen(bool own)
+	{
+		return own && hidden;
+	}
 }
 
 public class UIBasicSprite : UIWidget

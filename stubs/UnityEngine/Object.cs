@@ -171,6 +171,8 @@ namespace UnityEngine
 
         // What the player's "show" command prints for this component; null when it shows nothing.
         internal virtual string Describe() { return null; }
+        // Whether this component makes its object (own) or the objects under it unseen, so that no tap reaches them.
+        internal virtual bool Unseen(bool own) { return false; }
     }
 
     public class Behaviour : Component

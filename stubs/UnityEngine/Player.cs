@@ -98,7 +98,7 @@ namespace UnityEngine
                         Frames((int)Math.Round(n[0] * 60));
                         Print("waited " + w[1] + " s");
                         break;
-                    case "click": Click(string.Join(" ", w.Skip(1))); break;
+                    case "click": Click(w.Skip(1).ToArray()); break;
                     case "down": Finger(n[0], n[1], true, false); Print("finger down at " + w[1] + " " + w[2]); break;
                     case "move": Finger(n[0], n[1], true, false); Print("finger at " + w[1] + " " + w[2]); break;
                     case "up": Finger(n[0], n[1], false, true); Print("finger up at " + w[1] + " " + w[2]); break;
@@ -138,59 +138,56 @@ namespace UnityEngine
             if (Input.up && top != null && top == pressed) top.gameObject.SendMessage("OnClick");
             Frames(1);
         }
+        // The nearest collider that can be seen under the finger (as Physics.Raycast orders them).
         static BoxCollider Top(float x, float y)
         {
-            RaycastHit hit;
-            return Physics.Raycast(new Ray(new Vector3(x, y, 0), Vector3.forward), out hit) ? (BoxCollider)hit.collider : null;
+            BoxCollider best = null;
+            foreach (BoxCollider box in Physics.Hits(x, y))
+                if (!Unseen(box.gameObject) && (best == null || box.front <= best.front)) best = box;
+            return best;
+        }
+        static bool Unseen(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.components)
+                    if (c.Unseen(t == go.transform)) return true;
+            return false;
         }
 
-        static void Click(string name)
+        // "click NAME [N]": the Nth (from 1) active object called NAME, or whose path ends with "A/B".
+        static void Click(string[] words)
         {
-            GameObject go = Find(name);
-            Collider collider = go == null ? null : go.GetComponent<Collider>();
+            int n;
+            if (words.Length < 2 || !int.TryParse(words[words.Length - 1], out n)) n = 1;
+            else words = words.Take(words.Length - 1).ToArray();
+            string name = string.Join(" ", words);
+            List<GameObject> found = new List<GameObject>();
+            foreach (Transform root in Engine.roots.ToArray()) Find(root, name.Split('/'), found);
+            GameObject go = found.Count >= n ? found[n - 1] : null;
+            BoxCollider box = go == null ? null : go.GetComponent<BoxCollider>();
             if (go == null) { Print("no active object " + name); return; }
-            if (collider == null || !collider.enabled) { Print(name + " cannot be tapped"); return; }
-            BoxCollider box = collider as BoxCollider;
-            if (box != null)
+            if (box == null || !box.enabled || Unseen(go)) { Print(name + " cannot be tapped"); return; }
+            Vector3 at = box.transform.TransformPoint(box.center);
+            if (!OnScreen(at)) { Print(name + " is off the screen"); return; }
+            BoxCollider top = Top(at.x, at.y);
+            if (top != null && top != box && top.front < box.front - 0.001f)
+                Print("tap on " + name + " blocked by " + top.name);
+            else
             {
-                Vector3 at = box.transform.TransformPoint(box.center);
-                BoxCollider top = Top(at.x, at.y);
-                if (top != null && top != box && top.front < box.front - 0.001f)
-                {
-                    Print("tap on " + name + " blocked by " + top.name);
-                    Frames(1);
-                    return;
-                }
+                go.SendMessage("OnClick");
+                Print("clicked " + name);
             }
-            go.SendMessage("OnClick");
-            Print("clicked " + name);
             Frames(1);
         }
-
-        // The first active scene object called NAME, or whose path ends with "A/B".
-        static GameObject Find(string name)
+        static bool OnScreen(Vector3 world) { return Math.Abs(world.x) <= Screen.width / 2f && Math.Abs(world.y) <= Screen.height / 2f; }
+        static void Find(Transform t, string[] parts, List<GameObject> found)
         {
-            string[] parts = name.Split('/');
-            foreach (Transform root in Engine.roots.ToArray())
-            {
-                GameObject found = Find(root, parts);
-                if (found != null) return found;
-            }
-            return null;
-        }
-        static GameObject Find(Transform t, string[] parts)
-        {
-            if (!t.gameObject.activeSelf) return null;
+            if (!t.gameObject.activeSelf) return;
             Transform up = t;
             int i = parts.Length - 1;
             while (i >= 0 && up != null && up.name == parts[i]) { up = up.parent; i--; }
-            if (i < 0) return t.gameObject;
-            foreach (Transform child in t.children.ToArray())
-            {
-                GameObject found = Find(child, parts);
-                if (found != null) return found;
-            }
-            return null;
+            if (i < 0) found.Add(t.gameObject);
+            foreach (Transform child in t.children.ToArray()) Find(child, parts, found);
         }
 
         static void Show()
@@ -205,10 +202,10 @@ namespace UnityEngine
             List<string> shown = t.gameObject.components.Where(c => !(c is Behaviour) || ((Behaviour)c).enabled)
                 .Select(c => c.Describe()).Where(s => s != null).ToList();
             Collider collider = t.GetComponent<Collider>();
-            bool tappable = collider != null && collider.enabled;
-            if (shown.Count > 0 || tappable)
+            bool tappable = collider != null && collider.enabled && !Unseen(t.gameObject);
+            Vector3 p = t.position;
+            if ((shown.Count > 0 || tappable) && OnScreen(p))
             {
-                Vector3 p = t.position;
                 Print((t.parent != null ? t.parent.name + "/" : "") + t.name + ": " + string.Join(", ", shown)
                     + " @ (" + Math.Round(p.x + Screen.width / 2f) + ", " + Math.Round(p.y + Screen.height / 2f) + ")" + (tappable ? " [tap]" : ""));
             }
