@@ -64,6 +64,7 @@ public class UI_FriendsUI_FriendObjectUI : MonoBehaviour
     public void SetUser(FB_UserInfo info, bool isInvitabFrind)
     {
         _userInfo = info;
+        _isInvitabFriend = isInvitabFrind;
 
         // In the invitable list the button reads GET when haveEnergy is true and GIFT otherwise;
         // the plain friends list always shows INVITE.
