@@ -78,6 +78,7 @@ public class UI_ShowPropsInfoUI : MonoBehaviour
         if (thisProps.playerOwnCount<=0)
         {
             UI_StoreUI.ShowPage(UI_StoreUI.StorePage.PropsPage);
+            UI_StoreUI.Show();
         }
     }
 }
