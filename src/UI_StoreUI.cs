@@ -162,7 +162,7 @@ public class UI_StoreUI : MonoBehaviour
 
                 PlayerDataManger.inter.Save();
 
-                ShowDiamaondPage();
+                ShowPage(StorePage.DiamaondPage);
 
                 StoreGoods goods = new StoreGoods();
                 goods.getCount = 3;
