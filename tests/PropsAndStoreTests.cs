@@ -1,0 +1,259 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Props on the board (J36) and the store (J14-J19), played through the real scenes.
+public class PropsAndStoreTests
+{
+	const string toLevel1 = "wait 1;click startButton;wait 3;click levelIcon(Clone);wait 1;click playButton;wait 6;";
+	const string toMap = "wait 1;click startButton;wait 3;";
+
+	// The cells of the last board shown (or of the one before it): rows from the bottom, each a list of pieces.
+	static string[][] Board(string shown, int fromEnd = 0)
+	{
+		string[] rows = shown.Split('\n').Where(l => l.StartsWith("row ")).ToArray();
+		int yCount = shown.Split('\n').Where(l => l.StartsWith("row ")).Select(l => int.Parse(l.Split(' ')[1])).Max() + 1;
+		return rows.Skip(rows.Length - yCount * (fromEnd + 1)).Take(yCount).Reverse()
+			.Select(l => l.Substring(l.IndexOf(": ") + 2).Split(' ', StringSplitOptions.RemoveEmptyEntries)).ToArray();
+	}
+
+	static string[] Column(string[][] board, int x) { return board.Select(r => r[x]).ToArray(); }
+
+	static string LastShow(string shown) { return shown.Substring(shown.LastIndexOf("== screen")); }
+
+	static string Prefs(GameRun run) { return File.ReadAllText(run.prefs).Replace(" ", ""); }
+
+	// One prop used on a cell of the level: the screen before and after.
+	static (string before, string after, GameRun run) UseProp(string prefs, string slot, int x, int y, string level = toLevel1)
+	{
+		GameRun run = new GameRun(prefs);
+		string shown = run.Play(level + "show;click " + slot + ";wait 1;down " + x + " " + y + ";up " + x + " " + y
+			+ ";click yesButton;wait 4;show");
+		Assert.DoesNotContain("Exception", run.errors);
+		return (shown.Substring(0, shown.LastIndexOf("== screen")), LastShow(shown), run);
+	}
+
+	[Fact]
+	public void PropIsChosenThenUsedOnTheTappedCellWithoutSpendingAMove()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"Props_ClearLattice\":2}");
+		string shown = run.Play(toLevel1 + "show;click propObjectUI;wait 1;down 604 696;up 604 696;click noButton;wait 1;show;"
+			+ "click propObjectUI;wait 1;down 604 696;up 604 696;wait 0.5;show;click yesButton;wait 3;show");
+		Assert.DoesNotContain("Exception", run.errors);
+
+		string[] screens = shown.Split("== screen").Skip(1).ToArray();
+		Assert.Contains("Gaming, moves 8", screens[1]);
+		Assert.Contains("propObjectUI/countLabel: label \"2\"", screens[1]);
+		Assert.Contains("ChooseUseProps", screens[2]);
+		Assert.Contains("selectIcon: sprite selectIcon @ (604, 696)", screens[2]);
+
+		string[][] before = Board(screens[0]), after = Board(screens[3]);
+		Assert.Contains("Gaming, moves 8", screens[3]);
+		Assert.Contains("propObjectUI/countLabel: label \"1\"", screens[3]);
+		Assert.Contains("\"Props_ClearLattice\":1", Prefs(run));
+		for (int x = 0; x < 6; x++)
+			if (x != 3)
+				Assert.Equal(Column(before, x), Column(after, x));
+		Assert.Equal(Column(before, 3).Take(2).Concat(Column(before, 3).Skip(3)), Column(after, 3).Take(5));
+	}
+
+	[Fact]
+	public void BoughtAndSpentPropCountsAreKeptAcrossRestarts()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"PlayerDiamond\":12}");
+		run.Play(toMap + "click storeButton;wait 1;click payButton 1;wait 1");
+		Assert.Contains("\"PlayerDiamond\":2", Prefs(run));
+
+		string shown = run.Play(toLevel1 + "show;click propObjectUI;wait 1;down 348 696;up 348 696;click yesButton;wait 3");
+		Assert.Contains("propObjectUI/countLabel: label \"3\"", shown);
+		Assert.DoesNotContain("Exception", run.errors);
+
+		shown = run.Play(toMap + "click levelIcon(Clone);wait 1;show");
+		Assert.Contains("showInfoObj/countLabel: label \"2\"", shown);
+	}
+
+	[Fact]
+	public void EmptySlotOpensTheStoresPropsPageAndTheBoughtPropsShowInTheSlot()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"PlayerDiamond\":20}");
+		string shown = run.Play(toLevel1 + "click propObjectUI(Clone) 1;wait 1;show;click payButton 2;wait 1;show");
+		Assert.DoesNotContain("Exception", run.errors);
+
+		string[] screens = shown.Split("== screen").Skip(1).ToArray();
+		Assert.Contains("Gaming", screens[0]);
+		Assert.Contains("UI_StoreUI/background", screens[0]);
+		Assert.Equal(5, screens[0].Split('\n').Count(l => l.Contains("/payButton: ")));
+		Assert.DoesNotContain("UI_StoreUI/background", screens[1]);
+		Assert.Contains("propObjectUI(Clone)/countLabel: label \"3\"", screens[1]);
+		Assert.Contains("successfulUI/goodsTexture: texture Horizontal", screens[1]);
+		Assert.Contains("\"PlayerDiamond\":5", Prefs(run));
+		Assert.Contains("\"Props_Horizontal\":3", Prefs(run));
+	}
+
+	[Fact]
+	public void MapButtonsOpenEachStorePage()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":2}");
+		string shown = run.Play(toMap + "click addGoldButton;wait 1;show;click UI_StoreUI/closeButton;wait 1;show;"
+			+ "click addDiamondButton;wait 1;show;click UI_StoreUI/closeButton;wait 1;click storeButton;wait 1;show;"
+			+ "click UI_StoreUI/closeButton;wait 1;click addEnergyButton;wait 1;show");
+		Assert.DoesNotContain("Exception", run.errors);
+
+		string[] screens = shown.Split("== screen").Skip(1).ToArray();
+		Func<string, string[]> cards = s => s.Split('\n').Where(l => l.Contains("/goodsIcon: ")).Select(l => l.Split(' ')[2]).ToArray();
+		Assert.Equal(new[] { "Gold", "Gold", "Gold" }, cards(screens[0]));
+		Assert.DoesNotContain("UI_StoreUI", screens[1]);
+		Assert.Equal(Enumerable.Repeat("Diamond", 6), cards(screens[2]));
+		Assert.Contains(screens[2].Split('\n'), l => l.Contains("/watchVideoGetDiamondUI_WatchButton: ") && l.EndsWith("[tap]"));
+		Assert.Equal(new[] { "ClearLattice", "Horizontal", "Vertical", "SamePop", "ITNProps" }, cards(screens[3]));
+		Assert.Empty(cards(screens[4]));
+		Assert.Contains("buyEnegyUI/buyEnegyButton", screens[4]);
+	}
+
+	[Fact]
+	public void GoldPackIsBoughtWithDiamondsOrRefusedWhenShort()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"PlayerDiamond\":15}");
+		string shown = run.Play(toMap + "click addGoldButton;wait 1;click payButton 1;wait 1;show;wait 2;show;"
+			+ "click addGoldButton;wait 1;click payButton 2;wait 1;show");
+		Assert.DoesNotContain("Exception", run.errors);
+
+		string[] screens = shown.Split("== screen").Skip(1).ToArray();
+		Assert.Contains("goldLabel: label \"100\"", screens[0]);
+		Assert.Contains("diamondLabel: label \"5\"", screens[0]);
+		Assert.Contains("successfulUI/getCount: label \"100\"", screens[0]);
+		Assert.DoesNotContain("UI_StoreUI/background", screens[0]);
+		Assert.DoesNotContain("successfulUI", screens[1]);
+		Assert.Contains("failedUI/pailedTexture: texture Diamond", screens[2]);
+		Assert.Contains("UI_StoreUI/background", screens[2]);
+		Assert.Contains("\"PlayerDiamond\":5", Prefs(run));
+		Assert.Contains("\"PlayerGold\":100", Prefs(run));
+	}
+
+	[Fact]
+	public void EnergyIsRefilledForTenDiamondsOrTheDiamondPageOpens()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":2,\"PlayerDiamond\":12}");
+		string shown = run.Play(toMap + "click addEnergyButton;wait 1;click buyEnegyButton;wait 1;show");
+		Assert.DoesNotContain("Exception", run.errors);
+		Assert.Contains("energyNumberLabel: label \"5\"", shown);
+		Assert.Contains("diamondLabel: label \"2\"", shown);
+		Assert.DoesNotContain("UI_StoreUI/background", shown);
+
+		run = new GameRun("{\"PlayerEnergy\":2,\"PlayerDiamond\":9}");
+		shown = run.Play(toMap + "click addEnergyButton;wait 1;click buyEnegyButton;wait 1;show");
+		Assert.Contains("energyNumberLabel: label \"2\"", shown);
+		Assert.DoesNotContain("buyEnegyUI", shown);
+		Assert.Equal(6, shown.Split('\n').Count(l => l.Contains("goodsIcon: texture Diamond")));
+		Assert.Contains("\"PlayerDiamond\":9", Prefs(run));
+	}
+
+	[Fact]
+	public void VideoOfferGivesThreeDiamondsAndListsTheDiamondPacksOnce()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"PlayerDiamond\":5}");
+		string shown = run.Play(toMap + "click addDiamondButton;wait 1;click watchVideoGetDiamondUI_WatchButton;wait 1;show");
+		Assert.DoesNotContain("Exception", run.errors);
+
+		Assert.Contains("Unity Ads plays rewardedVideo", shown);
+		Assert.Contains("diamondLabel: label \"8\"", shown);
+		Assert.Contains("successfulUI/getCount: label \"3\"", shown);
+		string[] packs = shown.Split('\n').Where(l => l.Contains("goodsIcon: texture Diamond")).ToArray();
+		Assert.Equal(6, packs.Length);
+		Assert.Equal(6, packs.Distinct().Count());
+		Assert.Contains("\"PlayerDiamond\":8", Prefs(run));
+		Assert.Contains("\"Player_VideoGetDiamond\":1", Prefs(run));
+	}
+
+	[Fact]
+	public void UnpaidDiamondPackAddsNothing()
+	{
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"PlayerDiamond\":5}");
+		string shown = run.Play(toMap + "click addDiamondButton;wait 1;click payButton 1;wait 1;show");
+		Assert.DoesNotContain("Exception", run.errors);
+
+		Assert.Contains("Android message: Product Purchase Failed", shown);
+		Assert.Contains("diamondLabel: label \"5\"", shown);
+		Assert.DoesNotContain("successfulUI", shown);
+		Assert.DoesNotContain("UI_StoreUI/background", LastShow(shown));
+		Assert.Contains("\"PlayerDiamond\":5", Prefs(run));
+	}
+
+	// In-process: only test code may make the billing stand-in answer paid.
+	[Fact]
+	public void PaidDiamondPackIsConsumedAndAddsItsDiamonds()
+	{
+		StringWriter output = new StringWriter(), log = new StringWriter();
+		File.WriteAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH"), "{\"PlayerEnergy\":5,\"PlayerDiamond\":5}");
+		Player.output = output;
+		Player.log = log;
+		try
+		{
+			Player.Boot("--seed", "1");
+			foreach (string line in (toMap + "click addDiamondButton;wait 1").Split(';'))
+				Player.Command(line);
+			AndroidInAppPurchaseManager.paid = true;
+			Player.Command("click payButton 2");
+			Player.Command("wait 1");
+			Player.Command("show");
+		}
+		finally
+		{
+			AndroidInAppPurchaseManager.paid = false;
+			Player.output = Console.Out;
+			Player.log = Console.Error;
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Contains("Cousume Responce: 0", log.ToString());
+		Assert.Equal(60, PlayerDataManger.inter.diamond);
+		Assert.Equal(60, PlayerPrefs.GetInt("PlayerDiamond"));
+		Assert.Contains("successfulUI/getCount: label \"55\"", output.ToString());
+	}
+
+	[Fact]
+	public void HorizontalPropClearsTheRowOfTheCell()
+	{
+		var use = UseProp("{\"PlayerEnergy\":5,\"Props_Horizontal\":1}", "propObjectUI(Clone) 1", 604, 696);
+		string[][] after = Board(use.after);
+		Assert.Contains("Gaming, moves 8", use.after);
+		Assert.Equal(Board(use.before).Take(2), after.Take(2));
+		Assert.Equal(Board(use.before).Skip(3).Take(3), after.Skip(2).Take(3));
+		Assert.Contains("\"Props_Horizontal\":0", Prefs(use.run));
+	}
+
+	[Fact]
+	public void VerticalPropClearsTheColumnOfTheCell()
+	{
+		var use = UseProp("{\"PlayerEnergy\":5,\"Props_Vertical\":1}", "propObjectUI(Clone) 2", 348, 440);
+		string[][] after = Board(use.after);
+		Assert.Contains("Gaming, moves 8", use.after);
+		for (int x = 0; x < 6; x++)
+			if (x != 1)
+				Assert.Equal(Column(Board(use.before), x), Column(after, x));
+		Assert.NotEqual(Column(Board(use.before), 1), Column(after, 1));
+	}
+
+	[Fact]
+	public void SameColourPropPopsEveryPieceOfTheCellsColour()
+	{
+		var use = UseProp("{\"PlayerEnergy\":5,\"Props_SamePop\":1}", "propObjectUI(Clone) 3", 860, 440);
+		string[][] before = Board(use.before);
+		string colour = before[0][5];
+		int others = before.Sum(r => r.Count(p => p == colour)) - 1;
+		Assert.Contains("moves 8", use.after);
+		Assert.Contains("ScoreHUDRoot/scoreLabel: label \"" + 20 * others + "\" @ (860, 480)", use.after);
+	}
+
+	[Fact]
+	public void ITNPropRaisesTheCountOfTargetPieces()
+	{
+		var use = UseProp("{\"PlayerEnergy\":5,\"GameLevelPass1\":1,\"Props_ITNProps\":1}", "propObjectUI(Clone) 3", 604, 696,
+			toMap + "click levelIcon(Clone) 2;wait 1;click playButton;wait 6;");
+		Assert.Contains("Gaming, moves 25", use.after);
+		Assert.DoesNotContain("itemCountLabel", use.before);
+		Assert.Contains("itemCountLabel: label \"X3\"", use.after);
+		Assert.Contains("\"Props_ITNProps\":0", Prefs(use.run));
+	}
+}
