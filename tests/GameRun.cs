@@ -15,6 +15,21 @@ class GameRun
 			File.WriteAllText(prefs, prefsJson);
 	}
 
+	// Starts the program in this test's process (for tests that reach into the game's objects) on its own
+	// PlayerPrefs file, types the commands, and keeps what it printed so far.
+	public void Boot(string commands)
+	{
+		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
+		StringWriter printed = new StringWriter(), logged = new StringWriter();
+		UnityEngine.Player.output = printed;
+		UnityEngine.Player.log = logged;
+		UnityEngine.Player.Boot("--seed", "1");
+		foreach (string line in commands.Split(';'))
+			UnityEngine.Player.Command(line);
+		output = printed.ToString();
+		errors = logged.ToString();
+	}
+
 	// Types the commands (one a line) into a new run of the program; keeps what it printed.
 	public string Play(string commands)
 	{

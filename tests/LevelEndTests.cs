@@ -140,15 +140,7 @@ public class LevelEndTests
 	[Fact]
 	public void PassPaysOnlyForMoreStarsAndGameOverSpendsOneEnergy()
 	{
-		string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
-		File.WriteAllText(prefs, "{\"PlayerEnergy\":5}");
-		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
-		StringWriter log = new StringWriter();
-		Player.output = new StringWriter();
-		Player.log = log;
-		Player.Boot("--seed", "1");
-		foreach (string command in (Map + "click levelIcon(Clone);wait 1;click playButton;wait 6").Split(';'))
-			Player.Command(command);
+		new GameRun("{\"PlayerEnergy\":5}").Boot(Map + "click levelIcon(Clone);wait 1;click playButton;wait 6");
 
 		int[] scores = { 2500, 1500, 3500 };
 		int[] gold = { 60, 60, 100 }, diamond = { 1, 1, 2 }, stars = { 2, 2, 3 };
@@ -172,6 +164,6 @@ public class LevelEndTests
 		UI_GameOverUI.Show();
 		UI_GameOverUI.Show();
 		Assert.Equal(4, PlayerDataManger.inter.energy);
-		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.DoesNotContain("Exception", Player.log.ToString());
 	}
 }

@@ -185,31 +185,23 @@ public class PropsAndStoreTests
 	[Fact]
 	public void PaidDiamondPackIsConsumedAndAddsItsDiamonds()
 	{
-		StringWriter output = new StringWriter(), log = new StringWriter();
-		File.WriteAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH"), "{\"PlayerEnergy\":5,\"PlayerDiamond\":5}");
-		Player.output = output;
-		Player.log = log;
+		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"PlayerDiamond\":5}");
+		run.Boot(toMap + "click addDiamondButton;wait 1");
+		AndroidInAppPurchaseManager.paid = true;
 		try
 		{
-			Player.Boot("--seed", "1");
-			foreach (string line in (toMap + "click addDiamondButton;wait 1").Split(';'))
+			foreach (string line in new[] { "click payButton 2", "wait 1", "show" })
 				Player.Command(line);
-			AndroidInAppPurchaseManager.paid = true;
-			Player.Command("click payButton 2");
-			Player.Command("wait 1");
-			Player.Command("show");
 		}
 		finally
 		{
 			AndroidInAppPurchaseManager.paid = false;
-			Player.output = Console.Out;
-			Player.log = Console.Error;
 		}
-		Assert.DoesNotContain("Exception", log.ToString());
-		Assert.Contains("Cousume Responce: 0", log.ToString());
+		Assert.DoesNotContain("Exception", Player.log.ToString());
+		Assert.Contains("Cousume Responce: 0", Player.log.ToString());
 		Assert.Equal(60, PlayerDataManger.inter.diamond);
 		Assert.Equal(60, PlayerPrefs.GetInt("PlayerDiamond"));
-		Assert.Contains("successfulUI/getCount: label \"55\"", output.ToString());
+		Assert.Contains("successfulUI/getCount: label \"55\"", Player.output.ToString());
 	}
 
 	[Fact]

@@ -14,6 +14,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	List<string> skus = new List<string>();
 
+	// Each run of the game meets a new billing service with no listeners (statics outlive a run in a test process).
+	void Awake()
+	{
+		ActionProductPurchased = ActionProductConsumed = ActionBillingSetupFinished = ActionRetrieveProducsFinished = null;
+	}
+
 	public AndroidInventory Inventory { get; } = new AndroidInventory();
 
 	public void AddProduct(string SKU)
