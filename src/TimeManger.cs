@@ -67,7 +67,7 @@ public class TimeManger : MonoBehaviour
 		}
 		lastCloseAppTime = DateTime.Parse (lastCloseAppTimeStr);
 
-		TimeSpan time = new TimeSpan (DateTime.Now.Ticks) - new TimeSpan (lastCloseAppTime.Ticks);
+		TimeSpan time = DateTime.Now.Date - lastCloseAppTime.Date;
 		if (time.TotalDays > 0) {
 			_isNewDay = true;
 		}
@@ -82,7 +82,7 @@ public class TimeManger : MonoBehaviour
 	
 	void Save ()
 	{
-		PlayerPrefs.SetString ("LastCloseAppTime", DateTime.Now.ToLongTimeString ());
+		PlayerPrefs.SetString ("LastCloseAppTime", DateTime.Now.ToString ());
 	}
 	
 	void Start ()
