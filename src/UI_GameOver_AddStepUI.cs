@@ -46,6 +46,7 @@ public class UI_GameOver_AddStepUI : MonoBehaviour {
 		levelLatbel.text = "LEVEL:" + (GameManger.getGameLevel.levelID + 1);
 
 		if (!PlayerDataManger.inter.canGetVideoReward) {
+			watchVideoButton.gameObject.SetActive (false);
 		}
 
 	}
