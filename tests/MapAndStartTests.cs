@@ -1,10 +1,13 @@
+using System;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 
-// The Start and Level scenes played as a player does: start, Facebook, back key, the map, the level's
-// target screen, the energy gate, the store, the friends panel, share and the sound buttons.
+// The Start and Level scenes played as a player does: start-up, the loading curtain, Facebook, back key, the
+// map, the level's target screen, the energy gate and its regeneration, the daily video limit, the wallet
+// across restarts, the store, the friends panel, share, the sound buttons and the banner.
 public class MapAndStartTests
 {
 	const string ToMap = "wait 1;click startButton;wait 3;";
@@ -17,6 +20,12 @@ public class MapAndStartTests
 	static int Pref(GameRun run, string key)
 	{
 		return (int)JObject.Parse(File.ReadAllText(run.prefs))[key];
+	}
+
+	// A saved time as the game writes it (DateTime.ToString), some minutes ago.
+	static string Ago(double minutes)
+	{
+		return DateTime.Now.AddMinutes(-minutes).ToString();
 	}
 
 	static GameRun Run(string prefs, string commands)
@@ -56,13 +65,42 @@ public class MapAndStartTests
 	}
 
 	[Fact]
-	public void BackKeyTwiceQuits()
+	public void BackKeyPromptFadesThenShowsAgainAndASecondPressQuits()
 	{
-		GameRun run = Run(null, "wait 1;key escape;wait 0.5;show;key escape;wait 1;show");
+		GameRun run = Run(null, "wait 1;key escape;wait 0.5;show;wait 3;show;key escape;wait 0.5;show;key escape;wait 1;show");
+		string[] screens = run.output.Split("== screen");
 
-		Assert.Contains("QuitLabel: label \"Press back again to quit\"", run.output);
+		Assert.Contains("QuitLabel: label \"Press back again to quit\"", screens[1]);
+		Assert.DoesNotContain("QuitLabel", screens[2]);
+		Assert.Contains("QuitLabel", screens[3]);
+		Assert.Equal(4, screens.Length);
 		Assert.Contains("Quit the game!", run.errors);
-		Assert.Single(Lines(run.output, "== screen"));
+	}
+
+	[Fact]
+	public void StartUpRunsOnceAndEachSceneIsAPage()
+	{
+		GameRun run = Run(null, ToMap + "click levelIcon(Clone);wait 1;click playButton;wait 3");
+
+		Assert.Single(Lines(run.errors, "InitAD"));
+		Assert.Single(Lines(run.errors, "Connection Responce: 0 Setup successful"));
+		Assert.Single(Lines(run.output, "Umeng Analytics.StartWithAppKeyAndChannelId"));
+		Assert.Single(Lines(run.output, "Umeng Analytics.onResume"));
+		Assert.Equal(new[] { "Begin Start", "End Start", "Begin Level", "End Level", "Begin Game" },
+			Lines(run.output, "Umeng Analytics.Page").Select(l => l.Substring(20).Trim()));
+	}
+
+	[Fact]
+	public void CurtainSwallowsTapsWhileItClosesThenOpensOnTheMap()
+	{
+		GameRun run = Run(null, "wait 1;click startButton;wait 0.3;click facebookButton;show;wait 1;click levelIcon(Clone);wait 1;show");
+		string[] screens = run.output.Split("== screen");
+
+		Assert.Contains("tap on facebookButton blocked by UI_LoadingUI", run.output);
+		Assert.DoesNotContain("Facebook logged in", run.output);
+		Assert.Contains("UI_LoadingUI: texture Loading, playing LoadingAnimation", screens[1]);
+		Assert.DoesNotContain("UI_LoadingUI", screens[2]);
+		Assert.Contains("levelLabel: label \"Level:1\"", screens[2]);
 	}
 
 	[Fact]
@@ -97,15 +135,81 @@ public class MapAndStartTests
 	}
 
 	[Fact]
-	public void OutOfEnergyStoreRefillsEnergyForTenDiamonds()
+	public void StoreEnergyRefillForTenDiamondsIsKeptAcrossARestart()
 	{
-		GameRun run = Run("{\"GameLevelPass1\":1,\"PlayerDiamond\":12}", ToMap
-			+ "click levelIcon(Clone) 2;wait 1;click playButton;wait 1;click goToStoreButton;wait 1;click buyEnegyButton;wait 1;show");
+		GameRun run = Run("{\"GameLevelPass1\":1,\"PlayerDiamond\":12,\"PlayerGold\":40}", ToMap
+			+ "click levelIcon(Clone) 2;wait 1;click playButton;wait 1;click goToStoreButton;wait 1;click buyEnegyButton;wait 1");
+		run.Play(ToMap + "show");
 
 		Assert.Contains("energyNumberLabel: label \"5\"", run.output);
+		Assert.Contains("energyStatusLabel: label \"FULL\"", run.output);
 		Assert.Contains("diamondLabel: label \"2\"", run.output);
-		Assert.Equal(5, Pref(run, "PlayerEnergy"));
-		Assert.Equal(2, Pref(run, "PlayerDiamond"));
+		Assert.Contains("goldLabel: label \"40\"", run.output);
+	}
+
+	[Fact]
+	public void EnergyComesBackAfterHalfAnHourAndTheCountdownStartsAgain()
+	{
+		GameRun run = Run("{\"PlayerEnergy\":2,\"LastGetEnergyTime\":\"" + Ago(31) + "\"}", ToMap + "show");
+
+		Assert.Contains("energyNumberLabel: label \"3\"", run.output);
+		Assert.Matches("energyStatusLabel: label \"00:(30:00|29:5\\d)\"", run.output);
+		Assert.Equal(3, Pref(run, "PlayerEnergy"));
+	}
+
+	[Fact]
+	public void EnergyDoesNotRiseBeforeHalfAnHourNorAboveFive()
+	{
+		GameRun run = Run("{\"PlayerEnergy\":2,\"LastGetEnergyTime\":\"" + Ago(10) + "\"}", ToMap + "show");
+		Assert.Contains("energyNumberLabel: label \"2\"", run.output);
+		Assert.Matches("energyStatusLabel: label \"00:(20:00|19:[45]\\d)\"", run.output);
+
+		run = Run("{\"PlayerEnergy\":4,\"LastGetEnergyTime\":\"" + Ago(300) + "\"}", ToMap + "show");
+		Assert.Contains("energyNumberLabel: label \"5\"", run.output);
+		Assert.Contains("energyStatusLabel: label \"FULL\"", run.output);
+	}
+
+	[Fact]
+	public void TenVideosADayThenNoneUntilTheNextDay()
+	{
+		const string store = ToMap + "click addDiamondButton;wait 1;";
+		GameRun run = Run(null, store + string.Concat(Enumerable.Repeat("click watchVideoGetDiamondUI_WatchButton;wait 2;", 10)) + "show");
+		Assert.Contains("diamondLabel: label \"30\"", run.output);
+		Assert.DoesNotContain("WatchButton", run.output.Split("== screen")[1]);
+
+		run.Play(store + "show");
+		Assert.DoesNotContain("WatchButton", run.output);
+
+		JObject prefs = JObject.Parse(File.ReadAllText(run.prefs));
+		prefs["LastCloseAppTime"] = DateTime.Parse((string)prefs["LastCloseAppTime"]).AddDays(-1).ToString();
+		File.WriteAllText(run.prefs, prefs.ToString());
+		run.Play(store + "show");
+		Assert.Contains("watchVideoGetDiamondUI_WatchButton @ (240, 1300) [tap]", run.output);
+	}
+
+	[Fact]
+	public void OutOfMovesVideoIsNotOfferedOnceTheDaysTenAreUsed()
+	{
+		GameRun run = Run("{\"GameLevelPass4\":1,\"PlayerEnergy\":5,\"Player_VideoGetEnerg\":10}",
+			ToMap + "click levelIcon(Clone) 5;wait 1;click playButton;wait 6;drag 732 1080 860 1080 860 952;wait 4;drag 348 824 476 824 476 696;wait 4;"
+			+ "drag 348 952 348 824 348 696;wait 4;drag 220 1080 348 1080 348 952;wait 4;drag 220 1080 220 952 348 952;wait 4;drag 476 824 348 824 348 696;wait 4;show");
+
+		Assert.Contains("outOfMovesLabel: label \"Out of moves!\"", run.output);
+		Assert.Contains("get3MovesButton", run.output);
+		Assert.DoesNotContain("watchVideoButton", run.output);
+	}
+
+	[Fact]
+	public void BannerOnTheMapAndOverSixRowBoardsOnly()
+	{
+		const string open = "{\"GameLevelPass1\":1,\"GameLevelPass4\":1,\"PlayerEnergy\":5}";
+		GameRun run = Run(open, ToMap + "show;click levelIcon(Clone) 2;wait 1;click playButton;wait 6;show");
+		string[] screens = run.output.Split("== screen");
+		GameRun six = Run(open, ToMap + "click levelIcon(Clone) 5;wait 1;click playButton;wait 6;show");
+
+		Assert.Contains("BottomBar/nextGroupButton: sprite nextGroupButton @ (840, 260)", screens[1]);
+		Assert.Contains("propsUIGrid/propObjectUI: sprite propObjectUI @ (240, 100)", screens[2]);
+		Assert.Contains("propsUIGrid/propObjectUI: sprite propObjectUI @ (240, 255)", six.output);
 	}
 
 	[Fact]
@@ -163,15 +267,37 @@ public class MapAndStartTests
 		Assert.Contains("to 1000004", requests[0]);
 	}
 
+	// In the program itself, to hear what AudionManger plays: music muted, no sounds while off.
 	[Fact]
-	public void ShareAndSoundButtons()
+	public void ShareAndSoundButtonsAreHonoured()
 	{
-		GameRun run = Run(null, ToMap + "click shareButton;click musicButton;click soundButton;show;click soundButton;show");
-		string[] screens = run.output.Split("== screen");
+		StringWriter shown = new StringWriter();
+		Player.output = shown;
+		try
+		{
+			File.Delete(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH"));
+			Player.Boot("--seed", "1");
+			Action<string> play = commands => { foreach (string c in commands.Split(';')) Player.Command(c); };
+			play(ToMap + "click shareButton;click musicButton;click soundButton;show");
+			AudioSource[] speakers = AudionManger.inter.GetComponents<AudioSource>();
+			speakers[1].lastOneShot = null;
+			play("click levelIcon(Clone);wait 1");
+			Assert.True(speakers[0].mute);
+			Assert.Null(speakers[1].lastOneShot);
 
-		Assert.Contains("Facebook share:", run.output);
+			play("click musicButton;click soundButton;show;click UI_GameLevelTargetUI/closeButton;wait 1");
+			Assert.False(speakers[0].mute);
+			Assert.Equal("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo", speakers[1].lastOneShot.name);
+		}
+		finally
+		{
+			Player.output = Console.Out;
+		}
+		string[] screens = shown.ToString().Split("== screen");
+		Assert.Contains("Facebook share:", screens[0]);
 		Assert.Contains("musicButton/Sprite: sprite ic_w_fx_off", screens[1]);
 		Assert.Contains("soundButton/Sprite: sprite ic_w_sound_off", screens[1]);
+		Assert.Contains("musicButton/Sprite: sprite ic_w_fx_on", screens[2]);
 		Assert.Contains("soundButton/Sprite: sprite ic_w_sound_on", screens[2]);
 	}
 }
