@@ -271,29 +271,19 @@ public class MapAndStartTests
 	[Fact]
 	public void ShareAndSoundButtonsAreHonoured()
 	{
-		StringWriter shown = new StringWriter();
-		Player.output = shown;
-		try
-		{
-			File.Delete(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH"));
-			Player.Boot("--seed", "1");
-			Action<string> play = commands => { foreach (string c in commands.Split(';')) Player.Command(c); };
-			play(ToMap + "click shareButton;click musicButton;click soundButton;show");
-			AudioSource[] speakers = AudionManger.inter.GetComponents<AudioSource>();
-			speakers[1].lastOneShot = null;
-			play("click levelIcon(Clone);wait 1");
-			Assert.True(speakers[0].mute);
-			Assert.Null(speakers[1].lastOneShot);
+		GameRun run = new GameRun();
+		run.Boot(ToMap + "click shareButton;click musicButton;click soundButton;show");
+		Action<string> play = commands => { foreach (string c in commands.Split(';')) Player.Command(c); };
+		AudioSource[] speakers = AudionManger.inter.GetComponents<AudioSource>();
+		speakers[1].lastOneShot = null;
+		play("click levelIcon(Clone);wait 1");
+		Assert.True(speakers[0].mute);
+		Assert.Null(speakers[1].lastOneShot);
 
-			play("click musicButton;click soundButton;show;click UI_GameLevelTargetUI/closeButton;wait 1");
-			Assert.False(speakers[0].mute);
-			Assert.Equal("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo", speakers[1].lastOneShot.name);
-		}
-		finally
-		{
-			Player.output = Console.Out;
-		}
-		string[] screens = shown.ToString().Split("== screen");
+		play("click musicButton;click soundButton;show;click UI_GameLevelTargetUI/closeButton;wait 1");
+		Assert.False(speakers[0].mute);
+		Assert.Equal("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo", speakers[1].lastOneShot.name);
+		string[] screens = Player.output.ToString().Split("== screen");
 		Assert.Contains("Facebook share:", screens[0]);
 		Assert.Contains("musicButton/Sprite: sprite ic_w_fx_off", screens[1]);
 		Assert.Contains("soundButton/Sprite: sprite ic_w_sound_off", screens[1]);
