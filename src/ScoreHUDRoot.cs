@@ -60,6 +60,8 @@ public class ScoreHUDRoot : MonoBehaviour
 				ret.text = showText;
 				ret.GetComponent<TweenScale> ().ResetToPlay ();
 				ret.transform.localPosition = labelShowPosition;
+				hideLabelList.Remove (ret);
+				showLabelList.Add (ret);
 				return ret;
 		}
 
