@@ -661,12 +661,13 @@ public class GameManger : MonoBehaviour {
 				//有预存的交换格子
 				if(curselectLattice != null && curTouchLattice !=null)
 				{
-					if(SwichLattice(curTouchLattice, curselectLattice))
+					bool isSwitchBack = SwichLattice(curTouchLattice, curselectLattice);
+					SetAllItemPosition(GameStatus.Gaming);
+					if(isSwitchBack)
 					{
 						curTouchLattice = null;
 						curselectLattice = null;
 					}
-					SetAllItemPosition(GameStatus.Gaming);
 				}
 				else
 					SetGameStatus(GameStatus.WhetherCanGaming);
