@@ -726,7 +726,6 @@ public class GameManger : MonoBehaviour {
 		case GameStatus.RearrangeItem:{
 			Debug.Log("Null Compose");
 			RearrangeItem();
-			SetGameStatus(GameStatus.ComputingCompose);
 			break;}
 		#endregion
 
