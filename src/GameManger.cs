@@ -1822,7 +1822,7 @@ public class GameManger : MonoBehaviour {
 							newItemUI.SetAssignExpandPopComposeItem(thisPopLatticeList.popItem);
 						}
 					}
-					onShowGameScoreHUD(thisPopLatticeList.popCompose.score, GetLatticeLocalPosition(dropingLattice));
+					onShowGameScoreHUD(thisPopLatticeList.popCompose.score * comboCount, GetLatticeLocalPosition(dropingLattice));
 				}
 				break;}
 			case POPComposeSetting.POPComposeType.Spawn:
@@ -1866,7 +1866,7 @@ public class GameManger : MonoBehaviour {
 							newItemUI.SetAssignExpandPopComposeItem(thisPopLatticeList.popItem);
 						}
 					}
-					onShowGameScoreHUD(thisPopLatticeList.popCompose.score, GetLatticeLocalPosition(dropingLattice));
+					onShowGameScoreHUD(thisPopLatticeList.popCompose.score * comboCount, GetLatticeLocalPosition(dropingLattice));
 				}
 				break;}
 			}
