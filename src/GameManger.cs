@@ -3139,7 +3139,7 @@ public class GameManger : MonoBehaviour {
 						fllowLineItemUI[o].fllowLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(inLattice);
 					}
 					
-					LinePopSetting.LineSettingInfo thisSetInfo = linePopSetting.GetSettingInfo(lineLattices.Count - 1);
+					LinePopSetting.LineSettingInfo thisSetInfo = linePopSetting.GetSettingInfo(lineLattices.Count);
 					if(thisSetInfo != null)
 					{
 						if(thisSetInfo.haveAward && thisSetInfo.sound != null)
