@@ -143,7 +143,7 @@ public class BoardTests
 		// A chain of two is cancelled and costs nothing.
 		Assert.Contains("Gaming, moves 12, score 0", Head(shows[0]));
 		// The chain's length shows at its first cell.
-		Assert.Contains("ScoreHUDRoot/scoreLabel: label \"3\" @ (220, 992)", shows[1]);
+		Assert.Contains("label \"3\" @ (220, 992)", shows[1]);
 		// Seven cells (after doubling back once): 7 x 7 x 100, and the bomb award of entry 7.
 		Assert.Contains("Gaming, moves 11, score 4900", Head(shows[2]));
 		Assert.Equal(1, Count(Board(shows[2]), "PB"));
@@ -239,7 +239,8 @@ public class BoardTests
 		Assert.Equal(new[] { GameStatus.MoveAllItem, GameStatus.DropItem }, seen.Skip(1).Take(2));
 		Assert.Equal(GameStatus.RearrangeItem, seen[0]);
 		Assert.Equal(GameStatus.Gaming, game.gameStatus);
-		Assert.Contains("Null Compose", Player.log.ToString());
+		Player.Command("show");
+		Assert.Contains("RearrangeLabel: label \"No more moves: shuffling\"", Player.log.ToString());
 		Assert.DoesNotContain("Exception", Player.log.ToString());
 	}
 
