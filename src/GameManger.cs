@@ -661,12 +661,13 @@ public class GameManger : MonoBehaviour {
 				//有预存的交换格子
 				if(curselectLattice != null && curTouchLattice !=null)
 				{
-					if(SwichLattice(curTouchLattice, curselectLattice))
+					bool isSwitchBack = SwichLattice(curTouchLattice, curselectLattice);
+					SetAllItemPosition(GameStatus.Gaming);
+					if(isSwitchBack)
 					{
 						curTouchLattice = null;
 						curselectLattice = null;
 					}
-					SetAllItemPosition(GameStatus.Gaming);
 				}
 				else
 					SetGameStatus(GameStatus.WhetherCanGaming);
@@ -725,7 +726,6 @@ public class GameManger : MonoBehaviour {
 		case GameStatus.RearrangeItem:{
 			Debug.Log("Null Compose");
 			RearrangeItem();
-			SetGameStatus(GameStatus.ComputingCompose);
 			break;}
 		#endregion
 
@@ -1822,7 +1822,7 @@ public class GameManger : MonoBehaviour {
 							newItemUI.SetAssignExpandPopComposeItem(thisPopLatticeList.popItem);
 						}
 					}
-					onShowGameScoreHUD(thisPopLatticeList.popCompose.score, GetLatticeLocalPosition(dropingLattice));
+					onShowGameScoreHUD(thisPopLatticeList.popCompose.score * comboCount, GetLatticeLocalPosition(dropingLattice));
 				}
 				break;}
 			case POPComposeSetting.POPComposeType.Spawn:
@@ -1866,7 +1866,7 @@ public class GameManger : MonoBehaviour {
 							newItemUI.SetAssignExpandPopComposeItem(thisPopLatticeList.popItem);
 						}
 					}
-					onShowGameScoreHUD(thisPopLatticeList.popCompose.score, GetLatticeLocalPosition(dropingLattice));
+					onShowGameScoreHUD(thisPopLatticeList.popCompose.score * comboCount, GetLatticeLocalPosition(dropingLattice));
 				}
 				break;}
 			}
@@ -3139,7 +3139,7 @@ public class GameManger : MonoBehaviour {
 						fllowLineItemUI[o].fllowLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(inLattice);
 					}
 					
-					LinePopSetting.LineSettingInfo thisSetInfo = linePopSetting.GetSettingInfo(lineLattices.Count - 1);
+					LinePopSetting.LineSettingInfo thisSetInfo = linePopSetting.GetSettingInfo(lineLattices.Count);
 					if(thisSetInfo != null)
 					{
 						if(thisSetInfo.haveAward && thisSetInfo.sound != null)
