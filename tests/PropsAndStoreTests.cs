@@ -26,11 +26,11 @@ public class PropsAndStoreTests
 	static string Prefs(GameRun run) { return File.ReadAllText(run.prefs).Replace(" ", ""); }
 
 	// One prop used on a cell of the level: the screen before and after.
-	static (string before, string after, GameRun run) UseProp(string prefs, string slot, int x, int y, string level = toLevel1)
+	static (string before, string after, GameRun run) UseProp(string prefs, string slot, int x, int y, string level = toLevel1, string settle = "4")
 	{
 		GameRun run = new GameRun(prefs);
 		string shown = run.Play(level + "show;click " + slot + ";wait 1;down " + x + " " + y + ";up " + x + " " + y
-			+ ";click yesButton;wait 4;show");
+			+ ";click yesButton;wait " + settle + ";show");
 		Assert.DoesNotContain("Exception", run.errors);
 		return (shown.Substring(0, shown.LastIndexOf("== screen")), LastShow(shown), run);
 	}
@@ -230,7 +230,7 @@ public class PropsAndStoreTests
 	[Fact]
 	public void SameColourPropPopsEveryPieceOfTheCellsColour()
 	{
-		var use = UseProp("{\"PlayerEnergy\":5,\"Props_SamePop\":1}", "propObjectUI(Clone) 3", 860, 440);
+		var use = UseProp("{\"PlayerEnergy\":5,\"Props_SamePop\":1}", "propObjectUI(Clone) 3", 860, 440, toLevel1, "2.7");
 		string[][] before = Board(use.before);
 		string colour = before[0][5];
 		int others = before.Sum(r => r.Count(p => p == colour)) - 1;

@@ -15,7 +15,19 @@ public class UIPanel : UIRect
 
 	internal override bool Unseen(bool own)
 	{
-		return mAlpha < 0.01f;
+		return mAlpha < 0.01f || !enabled;
+	}
+
+	// Whether a panel at or above t draws nothing.
+	internal static bool Hides(Transform t)
+	{
+		for (; t != null; t = t.parent)
+		{
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (panel != null && panel.Unseen(true))
+				return true;
+		}
+		return false;
 	}
 }
 

@@ -20,19 +20,10 @@ public class UIWidget : UIRect
 		set { color.a = value; }
 	}
 
-	// Nothing is seen of a widget that is transparent or inside a transparent panel.
+	// Nothing is seen of a widget that is transparent or inside a transparent or switched-off panel.
 	internal bool hidden
 	{
-		get
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				UIPanel panel = t.GetComponent<UIPanel>();
-				if (panel != null && panel.alpha < 0.01f)
-					return true;
-			}
-			return color.a < 0.01f;
-		}
+		get { return color.a < 0.01f || UIPanel.Hides(transform); }
 	}
 
 	internal override bool Unseen(bool own)
@@ -105,6 +96,6 @@ public class UISlider : UIProgressBar
 {
 	internal override string Describe()
 	{
-		return "slider " + value.ToString("0.00", CultureInfo.InvariantCulture);
+		return UIPanel.Hides(transform) ? null : "slider " + value.ToString("0.00", CultureInfo.InvariantCulture);
 	}
 }
