@@ -160,7 +160,9 @@ public static class GameScene
 		UI_GameUI_LetterUI letters = SceneBuilder.Add<UI_GameUI_LetterUI>(go, "letterUI", 0, 480);
 		game.letterUI = letters;
 		letters.assetUI = SceneBuilder.Prefab("LetterObjectUI").AddComponent<UI_GameUI_Letter_ObjectUI>();
-		SceneBuilder.Fill(letters.assetUI);
+		letters.assetUI.background = SceneBuilder.Add<UISprite>(letters.assetUI.gameObject, "background").gameObject;
+		letters.assetUI.background.GetComponent<UISprite>().spriteName = "letter_background";
+		letters.assetUI.letterLabel = SceneBuilder.Add<UILabel>(letters.assetUI.gameObject, "letterLabel");
 		letters.letterRoot = SceneBuilder.Child(letters.gameObject, "letterRoot");
 		letters.getLetterRoot = SceneBuilder.Child(letters.gameObject, "getLetterRoot");
 
@@ -353,6 +355,7 @@ public static class GameScene
 		note.AddComponent<UITexture>();
 		replaced.itemNote = Off<TweenPosition>(note);
 		replaced.itemNote.duration = 0.45f;
+		replaced.itemNote.onFinished.Add(new EventDelegate(note.AddComponent<Other_ShowObject>(), "Hide"));
 		Off<TweenScale>(note).from = Vector3.one * 1.5f;
 	}
 
