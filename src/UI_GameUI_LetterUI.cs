@@ -16,6 +16,9 @@ public class UI_GameUI_LetterUI : MonoBehaviour
 	public float maxHigh=3;
 
 	public void Show(string showStr){
+		for (int i=0; i<letterUIList.Count; i++)
+			Destroy(letterUIList[i].gameObject);
+		letterUIList.Clear();
 		string tempStr=showStr.ToUpper ();
 		if (tempStr.Length>0) {
 
