@@ -91,7 +91,7 @@ public class UI_Solv_LetterUI : MonoBehaviour
     {
         gameObject.SetActive(false);
 
-        if (GameManger.getGameLevel.yCount > 7)
+        if (GameManger.getGameLevel.yCount >= 7)
         {
             ADManger.Hide();
         }
