@@ -4113,7 +4113,7 @@ public class GameManger : MonoBehaviour {
 				{
 					for(int a = 0; a < thisItemUI.onPlayerDeathSpecialEvent.Count; a ++)
 					{
-						yield return StartCoroutine(SetDeathSpecialEvent(thisItemUI.onPlayerDeathSpecialEvent[a], thisItemUI));
+						StartCoroutine(SetDeathSpecialEvent(thisItemUI.onPlayerDeathSpecialEvent[a], thisItemUI));
 					}
 				}
 				else
