@@ -792,7 +792,7 @@ public class GameManger : MonoBehaviour {
 				break;
 			}
 			#region 为0就失败
-			if(gamingData.getGameStep <= 0 && !moveContinueGaming)
+			if(gamingData.getGameStep <= 0 && !moveContinueGaming && gamingData.curDeathingItem.Count == 0)
 			{
 				SetGameStatus(GameStatus.LevelLose);
 			}
