@@ -792,7 +792,7 @@ public class GameManger : MonoBehaviour {
 				break;
 			}
 			#region 为0就失败
-			if(gamingData.getGameStep <= 0 && !moveContinueGaming)
+			if(gamingData.getGameStep <= 0 && !moveContinueGaming && gamingData.curDeathingItem.Count == 0)
 			{
 				SetGameStatus(GameStatus.LevelLose);
 			}
@@ -4113,7 +4113,7 @@ public class GameManger : MonoBehaviour {
 				{
 					for(int a = 0; a < thisItemUI.onPlayerDeathSpecialEvent.Count; a ++)
 					{
-						yield return StartCoroutine(SetDeathSpecialEvent(thisItemUI.onPlayerDeathSpecialEvent[a], thisItemUI));
+						StartCoroutine(SetDeathSpecialEvent(thisItemUI.onPlayerDeathSpecialEvent[a], thisItemUI));
 					}
 				}
 				else
