@@ -201,11 +201,8 @@ public class BoardEventsTests
 	// Starts the program in-process (seed 1); returns its log.
 	static StringWriter Boot()
 	{
-		StringWriter log = new StringWriter();
-		Player.output = new StringWriter();
-		Player.log = log;
-		Player.Boot("--seed", "1");
-		return log;
+		new GameRun().Boot("");
+		return (StringWriter)Player.log;
 	}
 
 	static void Play(GameLevel level)

@@ -206,11 +206,7 @@ public class BoardTests
 	// In process: boots the game with the given progress and plays the commands.
 	static void Boot(string prefs, string commands)
 	{
-		File.WriteAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_PATH"), prefs);
-		Player.output = Player.log = new StringWriter();
-		Player.Boot("--seed", "1");
-		foreach (string command in commands.Split(';'))
-			Player.Command(command);
+		new GameRun(prefs).Boot(commands);
 	}
 
 	[Fact]
@@ -240,7 +236,7 @@ public class BoardTests
 		Assert.Equal(GameStatus.RearrangeItem, seen[0]);
 		Assert.Equal(GameStatus.Gaming, game.gameStatus);
 		Player.Command("show");
-		Assert.Contains("RearrangeLabel: label \"No more moves: shuffling\"", Player.log.ToString());
+		Assert.Contains("RearrangeLabel: label \"No more moves: shuffling\"", Player.output.ToString());
 		Assert.DoesNotContain("Exception", Player.log.ToString());
 	}
 
