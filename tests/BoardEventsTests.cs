@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -8,25 +7,9 @@ using Xunit;
 // Issue 6: board events after each move (J31), letter levels (J34), the solve panel (J35).
 public class BoardEventsTests
 {
-	const string Level2 = "wait 1;click startButton;wait 3;click levelIcon(Clone) 2;wait 1;click playButton;wait 6;";
-	const string Level4 = "wait 1;click startButton;wait 3;click levelIcon(Clone) 4;wait 1;click playButton;wait 6;";
 	// Five swaps on level 4 (seed 1) that pop eight Greens, the level's item goal, so the solve button turns on.
 	const string GreensMet = "drag 668 504 796 504;wait 4;drag 412 1016 540 1016;wait 4;drag 668 1016 796 1016;wait 4;"
 		+ "drag 156 760 156 888;wait 4;drag 412 888 540 888;wait 4;wait 2;";
-
-	static string[] Screens(GameRun run, string commands)
-	{
-		string shown = run.Play(commands);
-		Assert.DoesNotContain("Exception", run.errors);
-		return shown.Split("== screen:").Skip(1).ToArray();
-	}
-
-	// The cells of board row y on a screen, as the board lines print them.
-	static string[] Row(string screen, int y)
-	{
-		string line = screen.Split('\n').First(l => l.StartsWith("row " + y + " "));
-		return line.Substring(line.IndexOf(':') + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
-	}
 
 	static int Count(string screen, string text)
 	{
@@ -36,14 +19,14 @@ public class BoardEventsTests
 	[Fact]
 	public void MovesTickItnReplaceCratesAndOpenTheHiddenArea()
 	{
-		string[] s = Screens(new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass1\":1}"), Level2 + "show;"
+		string[] s = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass1\":1}").Screens(GameRun.ToLevel(2) + "show;"
 			+ "drag 284 632 284 760;wait 4;drag 412 376 540 376;wait 4;drag 412 888 540 888;wait 4;drag 284 1016 284 1144;wait 4;"
 			+ "drag 156 888 284 888;wait 4;drag 156 632 284 632;wait 4;drag 284 632 284 760;wait 4;drag 156 632 284 632;wait 4;show;"
 			+ "wait 2;drag 540 888 540 1016;wait 4;wait 2;show");
 
 		Assert.Contains("ITNItemUI/targetLabel: label \"0/10\"", s[0]);
 		Assert.Contains("targetLabel: label \"0/8\" @ (860, 370)", s[0]);
-		Assert.Equal(new[] { "#", "#" }, Row(s[0], 0).Skip(5));
+		Assert.Equal(new[] { "#", "#" }, GameRun.Board(s[0])[0].Skip(5));
 
 		// The eighth move kills the last crates (their replacement icons fly in) and boosts the Red pieces.
 		Assert.Contains("Replaceditem", s[1]);
@@ -54,8 +37,8 @@ public class BoardEventsTests
 		Assert.True(Count(s[1], "itemCountLabel: label \"X3\"") >= 5);
 
 		// The ninth pops the eighth Blue: the hidden cells show their preset pieces and the marker goes.
-		Assert.Equal(new[] { "Y", "R" }, Row(s[2], 0).Skip(5));
-		Assert.Equal(new[] { "R", "Y" }, Row(s[2], 1).Skip(5));
+		Assert.Equal(new[] { "Y", "R" }, GameRun.Board(s[2])[0].Skip(5));
+		Assert.Equal(new[] { "R", "Y" }, GameRun.Board(s[2])[1].Skip(5));
 		Assert.DoesNotContain("/8\"", s[2]);
 		Assert.DoesNotContain("itemNote", s[2]);
 	}
@@ -63,20 +46,20 @@ public class BoardEventsTests
 	[Fact]
 	public void KeySpawnedAtTheEndSpawnerFallsToItsCellAndCounts()
 	{
-		string[] s = Screens(new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass1\":1}"), Level2
+		string[] s = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass1\":1}").Screens(GameRun.ToLevel(2)
 			+ "drag 284 1144 412 1144;wait 4;show;drag 412 632 412 760;wait 4;drag 412 376 540 376;wait 0.5;show;wait 3.5;show");
 
-		Assert.Equal("K", Row(s[0], 4)[3]);
+		Assert.Equal("K", GameRun.Board(s[0])[4][3]);
 		Assert.Contains("texture Key @ (680, 1600)", s[0]);
-		Assert.Equal("K", Row(s[1], 0)[3]);
+		Assert.Equal("K", GameRun.Board(s[1])[0][3]);
 		Assert.Contains("targetLabel: label \"1\" @ (680, 1530)", s[2]);
-		Assert.DoesNotContain("K", Enumerable.Range(0, 7).SelectMany(y => Row(s[2], y)));
+		Assert.DoesNotContain("K", GameRun.Board(s[2]).SelectMany(row => row));
 	}
 
 	[Fact]
 	public void PoppedLetterPiecesFillThePhrase()
 	{
-		string[] s = Screens(new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}"), Level4
+		string[] s = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}").Screens(GameRun.ToLevel(4)
 			+ "show;drag 668 504 796 504;wait 4;drag 412 376 540 376;wait 4;show");
 
 		Assert.Equal(3, Count(s[0], "LetterObjectUI(Clone)/background"));
@@ -94,7 +77,7 @@ public class BoardEventsTests
 	public void SolvingTheLastLetterWinsTheLevel()
 	{
 		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}");
-		string[] s = Screens(run, Level4 + GreensMet
+		string[] s = run.Screens(GameRun.ToLevel(4) + GreensMet
 			+ "click solveButton;show;click closeButton;show;click solveButton;click Letter_A;wait 1;show;wait 1;show;wait 20;show");
 
 		Assert.Equal(26, Count(s[0], "UI_Solv_LetterUI/Letter_"));
@@ -105,14 +88,14 @@ public class BoardEventsTests
 		Assert.Contains("LevelCompose", s[2]);
 		Assert.Contains("LetterObjectUI(Clone)/letterLabel: label \"A\" @ (440, 1440)", s[3]);
 		Assert.Contains("UI_LevelPassUI/showLetterInfo: label \"Art is long, life is short.\"", s[4]);
-		Assert.Contains("GameLevelPass4", File.ReadAllText(run.prefs));
+		Assert.Equal(1, run.Pref("GameLevelPass4"));
 	}
 
 	[Fact]
 	public void AWrongGuessEndsTheLevel()
 	{
 		GameRun run = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}");
-		string[] s = Screens(run, Level4 + GreensMet + "click solveButton;click Letter_Z;wait 2;show");
+		string[] s = run.Screens(GameRun.ToLevel(4) + GreensMet + "click solveButton;click Letter_Z;wait 2;show");
 
 		Assert.Contains("Umeng GA.FailLevel level4", run.output);
 		Assert.Contains("UI_GameOverUI/homeButton", s[0]);
@@ -123,7 +106,7 @@ public class BoardEventsTests
 	[Fact]
 	public void TheTargetScreenShowsOnlyTheOpenLevelsPhrase()
 	{
-		string[] s = Screens(new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}"), "wait 1;click startButton;wait 3;"
+		string[] s = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}").Screens(GameRun.ToMap
 			+ "click levelIcon(Clone) 4;wait 1;click closeButton;wait 1;click levelIcon(Clone) 1;wait 1;show;"
 			+ "click closeButton;wait 1;click levelIcon(Clone) 4;wait 1;show");
 

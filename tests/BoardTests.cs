@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -12,29 +10,15 @@ public class BoardTests
 {
 	const string Opened = "{\"PlayerEnergy\":5,\"GameLevelPass1\":1,\"GameLevelPass2\":1,\"GameLevelPass3\":1,\"GameLevelPass4\":1}";
 
-	// From the start screen to the board of level n, play started.
-	static string Level(int n)
-	{
-		return "wait 1;click startButton;wait 3;click levelIcon(Clone) " + n + ";wait 1;click playButton;wait 6";
-	}
-
-	// Plays the commands; returns what each `show` printed, in order.
-	static string[] Shows(string prefs, string commands)
-	{
-		GameRun run = new GameRun(prefs);
-		string output = run.Play(commands);
-		Assert.DoesNotContain("Exception", run.errors);
-		return output.Split("== screen:").Skip(1).ToArray();
-	}
-
 	static string Head(string screen)
 	{
 		return screen.Split('\n').First(l => l.StartsWith("board:"));
 	}
 
-	static string Board(string screen)
+	// How many cells of the board a screen shows hold the piece.
+	static int Pieces(string screen, string piece)
 	{
-		return string.Join("\n", screen.Split('\n').Where(l => l.StartsWith("row ")));
+		return GameRun.Board(screen).Sum(row => row.Count(cell => cell.Contains(piece)));
 	}
 
 	static int Count(string text, string part)
@@ -45,7 +29,7 @@ public class BoardTests
 	[Fact]
 	public void J25_TheBoardIsBuiltTheGoalShownThenPlayStarts()
 	{
-		string[] shows = Shows(null, "wait 1;click startButton;wait 3;click levelIcon(Clone);wait 1;click playButton;wait 2;show;wait 5;show");
+		string[] shows = new GameRun().Screens(GameRun.ToMap + "click levelIcon(Clone);wait 1;click playButton;wait 2;show;wait 5;show");
 
 		Assert.Contains("board: level 1, PopCompose, Wait, moves 8", shows[0]);
 		Assert.Contains("label \"TARGET SCORE:1000\"", shows[0]);
@@ -59,31 +43,31 @@ public class BoardTests
 	[Fact]
 	public void J28_ASwapThatLinesUpPopsForAMoveAndOneThatDoesNotSwapsBackFree()
 	{
-		string[] shows = Shows(null, Level(1) + ";show;drag 476 440 604 440;wait 3;show;drag 220 440 348 440"
+		string[] shows = new GameRun().Screens(GameRun.ToLevel(1) + "show;drag 476 440 604 440;wait 3;show;drag 220 440 348 440"
 			+ ";wait 0.1;show;wait 0.1;show;wait 0.1;show;wait 0.1;show;wait 3;show");
 
 		Assert.Contains("board: level 1, PopCompose, Gaming, moves 7, score 60", shows[1]);
-		Assert.NotEqual(Board(shows[0]), Board(shows[1]));
+		Assert.NotEqual(GameRun.Board(shows[0]), GameRun.Board(shows[1]));
 		// The swap back animates as a swap, not as a fall.
 		Assert.All(shows.Skip(2).Take(4), screen => Assert.DoesNotContain("Drop", screen));
 		Assert.Contains("board: level 1, PopCompose, Gaming, moves 7, score 60", shows[6]);
-		Assert.Equal(Board(shows[1]), Board(shows[6]));
+		Assert.Equal(GameRun.Board(shows[1]), GameRun.Board(shows[6]));
 	}
 
 	[Fact]
 	public void J30_SpecialPiecesAreMadeFiredAndSwappedTogether()
 	{
-		string[] shows = Shows(Opened, Level(2) + ";show;drag 668 1016 796 1016;wait 5;drag 540 760 668 760;wait 5;drag 540 632 540 760;wait 5;show"
+		string[] shows = new GameRun(Opened).Screens(GameRun.ToLevel(2) + "show;drag 668 1016 796 1016;wait 5;drag 540 760 668 760;wait 5;drag 540 632 540 760;wait 5;show"
 			+ ";drag 796 888 924 888;wait 5;drag 540 888 540 1016;wait 5;drag 540 1016 540 1144;wait 5;show;drag 540 888 540 1016;wait 5;show");
 
 		// The bomb made at the start is fired by a line through it; a line of four makes a striped piece.
-		Assert.Equal(1, Count(Board(shows[0]), "PB"));
-		Assert.Equal(0, Count(Board(shows[1]), "PB"));
-		Assert.Equal(1, Count(Board(shows[1]), "PH"));
+		Assert.Equal(1, Pieces(shows[0], "PB"));
+		Assert.Equal(0, Pieces(shows[1], "PB"));
+		Assert.Equal(1, Pieces(shows[1], "PH"));
 		// Two striped pieces swapped together blast a cross, for one move.
-		Assert.Equal(2, Count(Board(shows[2]), "PH"));
+		Assert.Equal(2, Pieces(shows[2], "PH"));
 		Assert.Contains("moves 19, score 1380", Head(shows[2]));
-		Assert.Equal(0, Count(Board(shows[3]), "PH"));
+		Assert.Equal(0, Pieces(shows[3], "PH"));
 		Assert.Contains("Gaming, moves 18, score 1580", Head(shows[3]));
 		// The goal counters fall: 30 Reds to pop, then 20.
 		Assert.Contains("targetLabel: label \"30\" @ (400, 1530)", shows[0]);
@@ -93,7 +77,7 @@ public class BoardTests
 	[Fact]
 	public void J32_AfterFourIdleSecondsTheHintPlaysAndAPressClearsIt()
 	{
-		string[] shows = Shows(null, Level(1) + ";show;wait 2;show;down 220 1080;up 220 1080;wait 0.5;show");
+		string[] shows = new GameRun().Screens(GameRun.ToLevel(1) + "show;wait 2;show;down 220 1080;up 220 1080;wait 0.5;show");
 
 		Assert.Equal(0, Count(shows[0], "playing ItemPrompt"));
 		Assert.Equal(3, Count(shows[1], "playing ItemPrompt"));
@@ -103,7 +87,7 @@ public class BoardTests
 	[Fact]
 	public void J33_TheHudFollowsMovesScoreStarsCombosAndPopUps()
 	{
-		string[] shows = Shows(null, Level(1) + ";drag 604 696 732 696;wait 1.2;show;wait 3;show"
+		string[] shows = new GameRun().Screens(GameRun.ToLevel(1) + "drag 604 696 732 696;wait 1.2;show;wait 3;show"
 			+ ";drag 860 696 860 824;wait 4;drag 732 568 860 568;wait 4;drag 348 696 476 696;wait 2.4;show;wait 10;show");
 
 		// A cascade: 60, then 60 x combo 2.
@@ -126,7 +110,7 @@ public class BoardTests
 	[Fact]
 	public void J28_ASwapLevelEndsInTheOutOfMovesOfferWhenMovesRunOut()
 	{
-		string[] shows = Shows(null, Level(1) + ";drag 604 696 732 696;wait 4;drag 476 696 604 696;wait 4;drag 860 952 860 1080;wait 4;drag 604 696 604 824;wait 4"
+		string[] shows = new GameRun().Screens(GameRun.ToLevel(1) + "drag 604 696 732 696;wait 4;drag 476 696 604 696;wait 4;drag 860 952 860 1080;wait 4;drag 604 696 604 824;wait 4"
 			+ ";drag 860 568 860 696;wait 4;drag 476 824 604 824;wait 4;drag 348 568 348 696;wait 4;drag 476 696 604 696;wait 4;show");
 
 		Assert.Contains("LevelLose, moves 0, score 840", Head(shows[0]));
@@ -136,7 +120,7 @@ public class BoardTests
 	[Fact]
 	public void J29_AChainOfEqualNeighboursPopsForNSquaredAndLongChainsEarnAPiece()
 	{
-		string[] shows = Shows(Opened, Level(3) + ";click okButton;drag 348 568 476 568;wait 1;show"
+		string[] shows = new GameRun(Opened).Screens(GameRun.ToLevel(3) + "click okButton;drag 348 568 476 568;wait 1;show"
 			+ ";down 220 952;move 348 952;move 476 952;show;move 476 824;move 476 952;move 476 824;move 604 696;move 604 568;move 604 440;up 604 440;wait 3;show"
 			+ ";drag 348 1080 220 952 220 824 348 696 476 696;wait 3;show;drag 732 568 604 440;wait 3;show");
 
@@ -146,19 +130,19 @@ public class BoardTests
 		Assert.Contains("label \"3\" @ (220, 992)", shows[1]);
 		// Seven cells (after doubling back once): 7 x 7 x 100, and the bomb award of entry 7.
 		Assert.Contains("Gaming, moves 11, score 4900", Head(shows[2]));
-		Assert.Equal(1, Count(Board(shows[2]), "PB"));
+		Assert.Equal(1, Pieces(shows[2], "PB"));
 		Assert.Contains("row 0 from (220, 440) +128: R   G   R   Y   G   Y", shows[2]);
 		// Five cells: 2500 and a Line piece; two cells starting on the Line piece pop too.
 		Assert.Contains("Gaming, moves 10, score 7400", Head(shows[3]));
 		Assert.Contains("row 1 from (220, 568) +128: R   G   G   R   PL  B", shows[3]);
 		Assert.Contains("Gaming, moves 9, score 7800", Head(shows[4]));
-		Assert.Equal(0, Count(Board(shows[4]), "PL"));
+		Assert.Equal(0, Pieces(shows[4], "PL"));
 	}
 
 	[Fact]
 	public void J29_ConnectLevelsEndByTheirPassRules()
 	{
-		string[] total = Shows(Opened, Level(3) + ";click okButton;drag 604 440 604 568 604 696 476 824 476 952 348 952 220 952;wait 4"
+		string[] total = new GameRun(Opened).Screens(GameRun.ToLevel(3) + "click okButton;drag 604 440 604 568 604 696 476 824 476 952 348 952 220 952;wait 4"
 			+ ";drag 476 696 348 696 220 824 220 952 348 1080;wait 4;drag 220 440 220 568 348 696 348 824 476 824 604 696 732 696 604 568 476 440;wait 4"
 			+ ";drag 220 824 220 696 348 568 220 568 220 440 348 440 476 440 476 568 604 696 732 824;wait 4;drag 220 440 348 568 476 696 604 568 476 440;wait 4;show"
 			+ ";drag 348 568 220 696 348 824 476 952 476 1080 348 1080 348 952 220 824;wait 20;show");
@@ -168,7 +152,7 @@ public class BoardTests
 		Assert.Contains("LevelPass, moves 0", Head(total[1]));
 		Assert.Contains("UI_LevelPassUI/nextButton", total[1]);
 
-		string[] runOut = Shows(Opened, Level(5) + ";click okButton;drag 604 440 604 568 476 696 476 824 348 824 220 952;wait 4"
+		string[] runOut = new GameRun(Opened).Screens(GameRun.ToLevel(5) + "click okButton;drag 604 440 604 568 476 696 476 824 348 824 220 952;wait 4"
 			+ ";drag 220 440 220 568 348 696 348 824 348 952 220 1080;wait 4;drag 220 696 220 824 348 824 476 696 604 824 732 824;wait 4;show"
 			+ ";drag 732 696 732 824 860 952 860 1080 732 1080 732 952 604 824;wait 4;drag 860 696 732 824 604 824 476 824 476 696 348 696 220 824;wait 4"
 			+ ";drag 732 568 860 696 860 824 860 952 860 1080 732 1080 732 952 732 824 604 824 604 696;wait 15;show");
@@ -177,7 +161,7 @@ public class BoardTests
 		Assert.Contains("LevelPass, moves 0", Head(runOut[1]));
 		Assert.Contains("UI_LevelPassUI/nextButton", runOut[1]);
 
-		string shortOf = Shows(Opened, Level(5) + ";click okButton;drag 604 440 604 568 476 696;wait 3;drag 732 440 604 440 476 568;wait 3;drag 732 824 860 952 860 1080;wait 3"
+		string shortOf = new GameRun(Opened).Screens(GameRun.ToLevel(5) + "click okButton;drag 604 440 604 568 476 696;wait 3;drag 732 440 604 440 476 568;wait 3;drag 732 824 860 952 860 1080;wait 3"
 			+ ";drag 220 952 348 824 476 824;wait 3;drag 220 440 220 568 348 696;wait 3;drag 220 824 348 952 348 1080;wait 3;show")[0];
 		Assert.Contains("LevelLose, moves 0, score 5400", Head(shortOf));
 		Assert.Contains("label \"Out of moves!\"", shortOf);
@@ -186,7 +170,7 @@ public class BoardTests
 	[Fact]
 	public void J26_ConnectLevelsShowTheirCardUntilOk()
 	{
-		string[] shows = Shows(Opened, Level(3) + ";show;click okButton;wait 1;show");
+		string[] shows = new GameRun(Opened).Screens(GameRun.ToLevel(3) + "show;click okButton;wait 1;show");
 
 		Assert.Contains("UI_DiamondLevelTipUI/okButton", shows[0]);
 		Assert.DoesNotContain("UI_DiamondLevelTipUI", shows[1]);
@@ -195,7 +179,7 @@ public class BoardTests
 	[Fact]
 	public void J27_TheTutorialTipsStepOnWithEachMove()
 	{
-		string[] shows = Shows(null, Level(1) + ";show;drag 604 696 732 696;wait 4;show;drag 860 696 860 824;wait 5;show");
+		string[] shows = new GameRun().Screens(GameRun.ToLevel(1) + "show;drag 604 696 732 696;wait 4;show;drag 860 696 860 824;wait 5;show");
 
 		Assert.Contains("Step1/TipLabel", shows[0]);
 		Assert.Contains("Step2/TipLabel", shows[1]);
@@ -203,16 +187,10 @@ public class BoardTests
 		Assert.DoesNotContain("TipLabel", shows[2]);
 	}
 
-	// In process: boots the game with the given progress and plays the commands.
-	static void Boot(string prefs, string commands)
-	{
-		new GameRun(prefs).Boot(commands);
-	}
-
 	[Fact]
 	public void AReshuffleWaitsForItsMovesThenLooksForGroups()
 	{
-		Boot("{}", Level(1));
+		new GameRun("{}").Boot(GameRun.ToLevel(1));
 		GameManger game = GameManger.inter;
 		LatticeMatrix board = game.getLatticeMatrix;
 		// Four colours in a pattern where no swap lines up three.
@@ -243,7 +221,7 @@ public class BoardTests
 	[Fact]
 	public void TheAwardSoundComesWithTheChainThatEarnsTheAward()
 	{
-		Boot(Opened, Level(3) + ";click okButton;down 220 952");
+		new GameRun(Opened).Boot(GameRun.ToLevel(3) + "click okButton;down 220 952");
 		// The manger's second source plays the sounds.
 		AudioSource sound = AudionManger.inter.GetComponents<AudioSource>()[1];
 		string[] cells = { "348 952", "476 952", "476 824", "604 696", "604 568", "604 440" };
