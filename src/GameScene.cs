@@ -30,7 +30,7 @@ public static class GameScene
 
 		UI_GameUIManger manger = SceneBuilder.Add<UI_GameUIManger>(ui, "UI_GameUIManger");
 		manger.RearrangeItemUI = SceneBuilder.Child(manger.gameObject, "RearrangeItemUI");
-		TweenScale shuffle = Off<TweenScale>(manger.RearrangeItemUI);
+		TweenScale shuffle = SceneBuilder.Tween<TweenScale>(manger.RearrangeItemUI);
 		shuffle.from = Vector3.zero;
 		shuffle.duration = 1.5f;
 		shuffle.animationCurve = InHoldOut();
@@ -40,7 +40,7 @@ public static class GameScene
 		SceneBuilder.Add<UI_GameTipsUI>(ui, "UI_GameTipsUI").itemUI = gm.itemGameUI.transform;
 
 		GameObject diamondTip = SceneBuilder.Child(ui, "UI_DiamondLevelTipUI");
-		TweenPosition tipTween = Off<TweenPosition>(diamondTip);
+		TweenPosition tipTween = SceneBuilder.Tween<TweenPosition>(diamondTip);
 		tipTween.to = new Vector3(0, 2000, 0);
 		tipTween.duration = 0.5f;
 		SceneBuilder.Add<UILabel>(diamondTip, "tipLabel", 0, 560).text = "Drag across 3 or more equal jewels";
@@ -53,7 +53,7 @@ public static class GameScene
 		GameOver(ui);
 
 		GameObject completed = SceneBuilder.Child(ui, "UI_LevelCompletedTipUI");
-		SlideInAndOut(Off<TweenPosition>(completed));
+		SlideInAndOut(SceneBuilder.Tween<TweenPosition>(completed));
 		SceneBuilder.Add<UILabel>(completed, "tipLabel").text = "Level Completed!";
 		completed.AddComponent<UI_LevelCompletedTipUI>();
 
@@ -89,7 +89,7 @@ public static class GameScene
 		SceneBuilder.Add<UI_LineLatticesUI>(gm.itemGameUI, "UI_LineLatticesUI").uiAtlas = SceneBuilder.Prefab("GameAtlas").AddComponent<UIAtlas>();
 		ScoreHUDRoot hud = SceneBuilder.Add<ScoreHUDRoot>(gm.itemGameUI, "ScoreHUDRoot");
 		hud.scoreLabel = SceneBuilder.Add<UILabel>(hud.gameObject, "scoreLabel");
-		Off<TweenScale>(hud.scoreLabel.gameObject).from = Vector3.one * 1.5f;
+		SceneBuilder.Tween<TweenScale>(hud.scoreLabel.gameObject).from = Vector3.one * 1.5f;
 
 		gm.ground = SceneBuilder.Prefab("Ground").AddComponent<Ground>();
 		SceneBuilder.Fill(gm.ground);
@@ -99,13 +99,13 @@ public static class GameScene
 		item.AddComponent<BoxCollider>().size = new Vector3(128, 128, 1);
 		item.AddComponent<Animation>();
 		UI_ItemUI itemUI = item.AddComponent<UI_ItemUI>();
-		Off<TweenPosition>(item).onFinished.Add(new EventDelegate(itemUI, "MoveFinished"));
+		SceneBuilder.Tween<TweenPosition>(item).onFinished.Add(new EventDelegate(itemUI, "MoveFinished"));
 		itemUI.uiTexture = SceneBuilder.Add<UITexture>(item, "uiTexture");
 		itemUI.itemOutlineTexture = SceneBuilder.Add<UITexture>(item, "itemOutlineTexture");
 		itemUI.letterIcon = SceneBuilder.Add<UITexture>(item, "letterIcon", 0, -40);
 		itemUI.letterLabel = SceneBuilder.Add<UILabel>(item, "letterLabel", 0, -40);
 		itemUI.itemCountLabel = SceneBuilder.Add<UILabel>(item, "itemCountLabel", 40, 40);
-		Off<TweenAlpha>(itemUI.itemCountLabel.gameObject).from = 0;
+		SceneBuilder.Tween<TweenAlpha>(itemUI.itemCountLabel.gameObject).from = 0;
 		itemUI.staticClip = Clip("ItemStatic", 0.4f);
 		itemUI.selectClicp = Clip("ItemSelect", 0.3f);
 		itemUI.clickClip = Clip("ItemClick", 0.2f);
@@ -140,7 +140,7 @@ public static class GameScene
 			game.scoreStar[i] = SceneBuilder.Add<UISprite>(go, "scoreStar" + i, -120 + i * 120, 740);
 		game.hitUI = SceneBuilder.Child(go, "hitUI", 380, 440);
 		game.hitLabel = SceneBuilder.Add<UILabel>(game.hitUI, "hitLabel");
-		Off<TweenScale>(game.hitLabel.gameObject).from = Vector3.one * 2;
+		SceneBuilder.Tween<TweenScale>(game.hitLabel.gameObject).from = Vector3.one * 2;
 		game.hitAudios = new AudioClip[] { Resources.Load<AudioClip>("Combo_1"), Resources.Load<AudioClip>("Combo_2"), Resources.Load<AudioClip>("Combo_3") };
 
 		GameObject target = SceneBuilder.Child(go, "targetUI", 0, 640);
@@ -159,12 +159,7 @@ public static class GameScene
 
 		UI_GameUI_LetterUI letters = SceneBuilder.Add<UI_GameUI_LetterUI>(go, "letterUI", 0, 480);
 		game.letterUI = letters;
-		letters.assetUI = SceneBuilder.Prefab("LetterObjectUI").AddComponent<UI_GameUI_Letter_ObjectUI>();
-		letters.assetUI.background = SceneBuilder.Add<UISprite>(letters.assetUI.gameObject, "background").gameObject;
-		letters.assetUI.background.GetComponent<UISprite>().spriteName = "letter_background";
-		letters.assetUI.letterLabel = SceneBuilder.Add<UILabel>(letters.assetUI.gameObject, "letterLabel");
-		letters.letterRoot = SceneBuilder.Child(letters.gameObject, "letterRoot");
-		letters.getLetterRoot = SceneBuilder.Child(letters.gameObject, "getLetterRoot");
+		LevelScene.Letters(letters, 0);
 
 		GameObject getLetter = SceneBuilder.Prefab("GetLetterUI");
 		getLetter.AddComponent<Animation>().clip = Clip("GetLetterAnimation", 0.5f);
@@ -177,10 +172,10 @@ public static class GameScene
 
 		GameObject effect = SceneBuilder.Prefab("GetLetterEffect");
 		UI_GetLetter_GetLetterEffect letterEffect = effect.AddComponent<UI_GetLetter_GetLetterEffect>();
-		letterEffect.tweenPosition = Off<TweenPosition>(effect);
+		letterEffect.tweenPosition = SceneBuilder.Tween<TweenPosition>(effect);
 		letterEffect.tweenPosition.duration = 0.5f;
 		letterEffect.letterLabel = SceneBuilder.Add<UILabel>(effect, "letterLabel");
-		Off<TweenScale>(letterEffect.letterLabel.gameObject).duration = 0.5f;
+		SceneBuilder.Tween<TweenScale>(letterEffect.letterLabel.gameObject).duration = 0.5f;
 		letterEffect.getAudio = Resources.Load<AudioClip>("LetterShow");
 		letters.getLetterUI.getLetterEffect = letterEffect;
 	}
@@ -191,7 +186,7 @@ public static class GameScene
 	static void LevelTarget(GameObject ui, UI_GameUI_TargetItemUI targetItem)
 	{
 		GameObject go = SceneBuilder.Child(ui, "UI_GamingUI_GameLevelTargetUI");
-		SlideInAndOut(Off<TweenPosition>(go));
+		SlideInAndOut(SceneBuilder.Tween<TweenPosition>(go));
 		UI_GamingUI_GameLevelTargetUI card = go.AddComponent<UI_GamingUI_GameLevelTargetUI>();
 		card.scoreObj = SceneBuilder.Child(go, "scoreObj");
 		card.targetScore = SceneBuilder.Add<UILabel>(card.scoreObj, "targetScore");
@@ -214,7 +209,7 @@ public static class GameScene
 		GameObject go = SceneBuilder.Child(bottom, "UI_PopPropUI");
 		UI_PopPropUI props = go.AddComponent<UI_PopPropUI>();
 		props.puzzlePopProps = Resources.Load<PuzzlePopProps>("PuzzlePopPropsSetting");
-		props.propsObjectUI = Off<TweenPosition>(SceneBuilder.Child(go, "propsObjectUI"));
+		props.propsObjectUI = SceneBuilder.Tween<TweenPosition>(SceneBuilder.Child(go, "propsObjectUI"));
 		props.propsObjectUI.duration = 0.3f;
 		props.propsUIGrid = SceneBuilder.Add<UIGrid>(props.propsObjectUI.gameObject, "propsUIGrid", -300, 100);
 		UIEventListener slot = SceneBuilder.Button(props.propsUIGrid.gameObject, "propObjectUI");
@@ -226,7 +221,7 @@ public static class GameScene
 		props.propObjectUI.addIcon = add.gameObject;
 		SceneBuilder.Fill(props.propObjectUI);
 
-		props.selectUI = Off<TweenPosition>(SceneBuilder.Child(go, "selectUI"));
+		props.selectUI = SceneBuilder.Tween<TweenPosition>(SceneBuilder.Child(go, "selectUI"));
 		props.selectUI.duration = 0.3f;
 		props.yesButton = SceneBuilder.Button(props.selectUI.gameObject, "yesButton", 150, 100);
 		props.noButton = SceneBuilder.Button(props.selectUI.gameObject, "noButton", -150, 100);
@@ -285,7 +280,7 @@ public static class GameScene
 		GameObject go = SceneBuilder.Child(ui, "UI_GameOver_AddStepUI");
 		go.AddComponent<UIPanel>();
 		UI_GameOver_AddStepUI addStep = go.AddComponent<UI_GameOver_AddStepUI>();
-		addStep.tweenAlpha = Off<TweenAlpha>(go);
+		addStep.tweenAlpha = SceneBuilder.Tween<TweenAlpha>(go);
 		addStep.tweenAlpha.duration = 0.3f;
 		addStep.tweenAlpha.onFinished.Add(new EventDelegate(addStep, "OnUIFishing"));
 		addStep.levelLatbel = SceneBuilder.Add<UILabel>(go, "levelLatbel", 0, 400);
@@ -299,7 +294,7 @@ public static class GameScene
 	{
 		GameObject go = SceneBuilder.Child(ui, "UI_GameOverUI");
 		UI_GameOverUI over = go.AddComponent<UI_GameOverUI>();
-		over.tweenPosition = Off<TweenPosition>(go);
+		over.tweenPosition = SceneBuilder.Tween<TweenPosition>(go);
 		over.tweenPosition.duration = 0.5f;
 		over.tweenPosition.onFinished.Add(new EventDelegate(over, "OnUIFishing"));
 		over.background = SceneBuilder.Child(go, "background");
@@ -321,7 +316,7 @@ public static class GameScene
 	{
 		GameObject go = SceneBuilder.Child(ui, "UI_LevelPassUI");
 		UI_LevelPassUI pass = go.AddComponent<UI_LevelPassUI>();
-		pass.tweenPosition = Off<TweenPosition>(go);
+		pass.tweenPosition = SceneBuilder.Tween<TweenPosition>(go);
 		pass.tweenPosition.duration = 0.5f;
 		pass.tweenPosition.onFinished.Add(new EventDelegate(pass, "OnUIFishing"));
 		pass.levelLabel = SceneBuilder.Add<UILabel>(go, "levelLabel", 0, 650);
@@ -330,7 +325,7 @@ public static class GameScene
 		{
 			pass.stars[i] = SceneBuilder.Add<UISprite>(go, "star" + i, -200 + i * 200, 450);
 			pass.stars[i].spriteName = "star_gold";
-			TweenScale pop = Off<TweenScale>(pass.stars[i].gameObject);
+			TweenScale pop = SceneBuilder.Tween<TweenScale>(pass.stars[i].gameObject);
 			pop.from = Vector3.zero;
 			pop.duration = 0.3f;
 		}
@@ -348,15 +343,15 @@ public static class GameScene
 	static void ReplacedItems(GameObject right)
 	{
 		UI_ItemUI_ReplacedItemUI replaced = SceneBuilder.Add<UI_ItemUI_ReplacedItemUI>(right, "UI_ItemUI_ReplacedItemUI");
-		replaced.itemsRoot = Off<TweenPosition>(SceneBuilder.Child(replaced.gameObject, "itemsRoot"));
+		replaced.itemsRoot = SceneBuilder.Tween<TweenPosition>(SceneBuilder.Child(replaced.gameObject, "itemsRoot"));
 		replaced.itemsRoot.duration = 0.3f;
 		replaced.getTexture = SceneBuilder.Add<UITexture>(replaced.itemsRoot.gameObject, "getTexture");
 		GameObject note = SceneBuilder.Child(replaced.itemsRoot.gameObject, "itemNote");
 		note.AddComponent<UITexture>();
-		replaced.itemNote = Off<TweenPosition>(note);
+		replaced.itemNote = SceneBuilder.Tween<TweenPosition>(note);
 		replaced.itemNote.duration = 0.45f;
 		replaced.itemNote.onFinished.Add(new EventDelegate(note.AddComponent<Other_ShowObject>(), "Hide"));
-		Off<TweenScale>(note).from = Vector3.one * 1.5f;
+		SceneBuilder.Tween<TweenScale>(note).from = Vector3.one * 1.5f;
 	}
 
 	/// <summary>
@@ -364,7 +359,7 @@ public static class GameScene
 	/// </summary>
 	static UI_GameUI_TargetItemUI TargetItem(GameObject go)
 	{
-		TweenScale pop = Off<TweenScale>(go);
+		TweenScale pop = SceneBuilder.Tween<TweenScale>(go);
 		pop.from = Vector3.zero;
 		pop.duration = 0.3f;
 		UI_GameUI_TargetItemUI target = go.AddComponent<UI_GameUI_TargetItemUI>();
@@ -387,13 +382,6 @@ public static class GameScene
 	static AnimationCurve InHoldOut()
 	{
 		return new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.25f, 1), new Keyframe(0.75f, 1), new Keyframe(1, 0));
-	}
-
-	static T Off<T>(GameObject go) where T : UITweener
-	{
-		T tween = go.AddComponent<T>();
-		tween.enabled = false;
-		return tween;
 	}
 
 	static AnimationClip Clip(string name, float length)

@@ -31,7 +31,7 @@ public static class LevelScene
 	public static void Store(GameObject ui)
 	{
 		UI_StoreUI store = SceneBuilder.Add<UI_StoreUI>(ui, "UI_StoreUI");
-		store.tweenPosition = Tween<TweenPosition>(store.gameObject);
+		store.tweenPosition = SceneBuilder.Tween<TweenPosition>(store.gameObject);
 		store.background = Texture(store.gameObject, "background", "StoreBackground", 0, 0).gameObject;
 		store.puzzlePopProps = Resources.Load("PuzzlePopPropsSetting", typeof(PuzzlePopProps)) as PuzzlePopProps;
 		store.diamondTexture = Resources.Load<Texture2D>("Textures/Diamond");
@@ -87,7 +87,7 @@ public static class LevelScene
 		SceneBuilder.Fill(store);
 
 		UI_StoreUI_SuccessfulPurchaseUI purchase = SceneBuilder.Add<UI_StoreUI_SuccessfulPurchaseUI>(ui, "UI_StoreUI_SuccessfulPurchaseUI");
-		purchase.tweenPosition = Tween<TweenPosition>(purchase.gameObject);
+		purchase.tweenPosition = SceneBuilder.Tween<TweenPosition>(purchase.gameObject);
 		purchase.successfulUI = SceneBuilder.Child(purchase.gameObject, "successfulUI");
 		Label(purchase.successfulUI, "SuccessfulLabel", "SUCCESSFUL PURCHASE", 0, 100);
 		purchase.goodsTexture = Texture(purchase.successfulUI, "goodsTexture", null, -60, 0);
@@ -188,7 +188,7 @@ public static class LevelScene
 	{
 		UI_GameLevelTargetUI target = SceneBuilder.Add<UI_GameLevelTargetUI>(ui, "UI_GameLevelTargetUI");
 		target.gameObject.AddComponent<UIPanel>();
-		target.tweenPosition = Tween<TweenAlpha>(target.gameObject);
+		target.tweenPosition = SceneBuilder.Tween<TweenAlpha>(target.gameObject);
 		target.tweenPosition.duration = 0.3f;
 		target.background = Texture(target.gameObject, "background", "TargetBackground", 0, 0).gameObject;
 		target.levelLabel = Label(target.gameObject, "levelLabel", null, 0, 620);
@@ -203,7 +203,7 @@ public static class LevelScene
 		grid.cellWidth = 150;
 		target.targetIconRoot = grid.gameObject;
 		target.targetIcon = Texture(target.targetIconRoot, "targetIcon", null, 0, 0);
-		TweenScale iconScale = Tween<TweenScale>(target.targetIcon.gameObject);
+		TweenScale iconScale = SceneBuilder.Tween<TweenScale>(target.targetIcon.gameObject);
 		iconScale.from = Vector3.zero;
 		iconScale.duration = 0.3f;
 		iconScale.onFinished.Add(new EventDelegate(target.targetIcon.gameObject.AddComponent<UIPlaySound>(), "Play"));
@@ -213,14 +213,7 @@ public static class LevelScene
 		target.matchObjUI.GetComponent<UISprite>().spriteName = "match";
 		target.matchObjUI.SetActive(false);
 
-		UI_GameUI_LetterUI letterUI = target.gameObject.AddComponent<UI_GameUI_LetterUI>();
-		GameObject letter = SceneBuilder.Prefab("UI_GameUI_Letter_ObjectUI");
-		letterUI.assetUI = letter.AddComponent<UI_GameUI_Letter_ObjectUI>();
-		letterUI.assetUI.background = SceneBuilder.Add<UISprite>(letter, "background").gameObject;
-		letterUI.assetUI.background.GetComponent<UISprite>().spriteName = "letter_background";
-		letterUI.assetUI.letterLabel = Label(letter, "letterLabel", null, 0, 0);
-		letterUI.letterRoot = SceneBuilder.Child(target.gameObject, "letterRoot", 0, 50);
-		letterUI.getLetterRoot = SceneBuilder.Child(target.gameObject, "getLetterRoot", 0, 50);
+		Letters(target.gameObject.AddComponent<UI_GameUI_LetterUI>(), 50);
 		target.showLetterLabel = Label(target.gameObject, "showLetterLabel", null, 0, 50);
 		target.authorLabel = Label(target.gameObject, "authorLabel", null, 0, -50);
 
@@ -241,10 +234,25 @@ public static class LevelScene
 		target.closeButton = SceneBuilder.Button(target.gameObject, "closeButton", 400, 650);
 	}
 
+	/// <summary>
+	/// 字母谜题的字母格（关卡场景和游戏场景共用）：字母格预制体和它的两个根。
+	/// The phrase's letter slots (shared with the Game scene): the slot prefab and its two roots, y above the screen's origin.
+	/// </summary>
+	public static void Letters(UI_GameUI_LetterUI letterUI, float y)
+	{
+		GameObject letter = SceneBuilder.Prefab("LetterObjectUI");
+		letterUI.assetUI = letter.AddComponent<UI_GameUI_Letter_ObjectUI>();
+		letterUI.assetUI.background = SceneBuilder.Add<UISprite>(letter, "background").gameObject;
+		letterUI.assetUI.background.GetComponent<UISprite>().spriteName = "letter_background";
+		letterUI.assetUI.letterLabel = Label(letter, "letterLabel", null, 0, 0);
+		letterUI.letterRoot = SceneBuilder.Child(letterUI.gameObject, "letterRoot", 0, y);
+		letterUI.getLetterRoot = SceneBuilder.Child(letterUI.gameObject, "getLetterRoot", 0, y);
+	}
+
 	static void VideoRewardsUI(GameObject ui)
 	{
 		UI_VideoRewardsUI video = SceneBuilder.Add<UI_VideoRewardsUI>(ui, "UI_VideoRewardsUI");
-		video.tweenPosition = Tween<TweenPosition>(video.gameObject);
+		video.tweenPosition = SceneBuilder.Tween<TweenPosition>(video.gameObject);
 		video.background = Texture(video.gameObject, "background", "VideoBackground", 0, 0).gameObject;
 		video.timeLabel = Label(video.gameObject, "timeLabel", null, 0, 300);
 		video.defulUI = SceneBuilder.Child(video.gameObject, "defulUI");
@@ -278,13 +286,6 @@ public static class LevelScene
 		friend.buttonBackground = SceneBuilder.Add<UISprite>(row.gameObject, "buttonBackground", 300, 0);
 		friend.buttonLabel = Label(row.gameObject, "buttonLabel", null, 300, 0);
 		friends.friendsObject = friend;
-	}
-
-	static T Tween<T>(GameObject go) where T : UITweener
-	{
-		T tween = go.AddComponent<T>();
-		tween.enabled = false;
-		return tween;
 	}
 
 	static UILabel Label(GameObject parent, string name, string text, float x, float y)

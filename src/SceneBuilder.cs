@@ -77,6 +77,16 @@ public static class SceneBuilder
 	}
 
 	/// <summary>
+	/// A tween the scene file would have switched off: it plays when the code starts it.
+	/// </summary>
+	public static T Tween<T>(GameObject go) where T : UITweener
+	{
+		T tween = go.AddComponent<T>();
+		tween.enabled = false;
+		return tween;
+	}
+
+	/// <summary>
 	/// Fills every unset widget field of the component (labels, sprites, textures, buttons, tweens, grids, sliders,
 	/// transforms, child objects) with a new child named after the field, placed one under another.
 	/// </summary>

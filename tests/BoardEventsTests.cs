@@ -110,8 +110,8 @@ public class BoardEventsTests
 			+ "click levelIcon(Clone) 4;wait 1;click closeButton;wait 1;click levelIcon(Clone) 1;wait 1;show;"
 			+ "click closeButton;wait 1;click levelIcon(Clone) 4;wait 1;show");
 
-		Assert.Equal(0, Count(s[0], "Letter_ObjectUI(Clone)/background"));
-		Assert.Equal(3, Count(s[1], "Letter_ObjectUI(Clone)/background"));
+		Assert.Equal(0, Count(s[0], "LetterObjectUI(Clone)/background"));
+		Assert.Equal(3, Count(s[1], "LetterObjectUI(Clone)/background"));
 	}
 
 	// In-process: the game's own data, with pieces made in code.

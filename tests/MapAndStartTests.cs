@@ -99,10 +99,10 @@ public class MapAndStartTests
 		Assert.DoesNotContain("UI_GameLevelTargetUI/", screens[0]);
 		Assert.Contains("levelLabel: label \"Level:4\"", screens[1]);
 		Assert.Contains("targetIconRoot/targetIcon: texture Green", screens[1]);
-		Assert.Equal(3, Lines(screens[1], "UI_GameUI_Letter_ObjectUI(Clone)").Length);
+		Assert.Equal(3, Lines(screens[1], "LetterObjectUI(Clone)").Length);
 		Assert.Contains("levelLabel: label \"Level:2\"", screens[2]);
 		Assert.Equal(3, Lines(screens[2], "targetIconRoot/targetIcon").Length);
-		Assert.Empty(Lines(screens[2], "UI_GameUI_Letter_ObjectUI(Clone)"));
+		Assert.Empty(Lines(screens[2], "LetterObjectUI(Clone)"));
 	}
 
 	[Fact]
