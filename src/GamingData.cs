@@ -78,7 +78,7 @@ public class GamingData {
 			int star = 0;
 			for(int i = 0; i < curGameLevel.starScores.Length; i++)
 			{
-				if(gameScore > curGameLevel.starScores[i])
+				if(gameScore >= curGameLevel.starScores[i])
 				{
 					star ++;
 				}else

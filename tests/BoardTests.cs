@@ -257,7 +257,10 @@ public class BoardTests
 		TestSetup.Set(redUI, "_item", red);
 		TestSetup.Set(greenUI, "_item", green);
 
-		data.OnGameScoreChange(150);
+		data.OnGameScoreChange(99);
+		Assert.False(data.IsMeetGetScore);
+		Assert.Equal(0, data.getCurLevelStar);
+		data.OnGameScoreChange(1);
 		Assert.True(data.IsMeetGetScore);
 		Assert.Equal(1, data.getCurLevelStar);
 		Assert.False(data.IsMeetGetScoreAndStepRunout);
