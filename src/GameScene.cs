@@ -134,6 +134,7 @@ public static class GameScene
 		game.scoreLabel = SceneBuilder.Add<UILabel>(go, "scoreLabel", 0, 880);
 		game.pauseButton = SceneBuilder.Button(go, "pauseButton", 420, 880);
 		game.solveButton = SceneBuilder.Button(go, "solveButton", 420, 760);
+		game.solveButton.GetComponent<BoxCollider>().enabled = false;
 		game.scoreBar = SceneBuilder.Add<UISlider>(go, "scoreBar", 0, 800);
 		game.scoreStar = new UISprite[3];
 		for(int i = 0; i < 3; i ++)

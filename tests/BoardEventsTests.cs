@@ -104,6 +104,15 @@ public class BoardEventsTests
 	}
 
 	[Fact]
+	public void TheSolveButtonCannotBeTappedOnALevelWithoutAPhrase()
+	{
+		string output = new GameRun().PlayWithoutException(GameRun.ToLevel(1) + "click solveButton;wait 1;click Letter_Q");
+
+		Assert.Contains("solveButton cannot be tapped", output);
+		Assert.Contains("no active object Letter_Q", output);
+	}
+
+	[Fact]
 	public void TheTargetScreenShowsOnlyTheOpenLevelsPhrase()
 	{
 		string[] s = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass3\":1}").Screens(GameRun.ToMap
