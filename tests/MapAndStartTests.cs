@@ -7,7 +7,7 @@ using Xunit;
 
 // The Start and Level scenes played as a player does: start-up, the loading curtain, Facebook, back key, the
 // map, the level's target screen, the energy gate and its regeneration, the daily video limit, the wallet
-// across restarts, the store, the friends panel, share, the sound buttons and the banner.
+// across restarts, the friends panel, share, the sound buttons and the banner.
 public class MapAndStartTests
 {
 	static string[] Lines(string shown, string start)
@@ -121,20 +121,6 @@ public class MapAndStartTests
 	}
 
 	[Fact]
-	public void StoreEnergyRefillForTenDiamondsIsKeptAcrossARestart()
-	{
-		GameRun run = new GameRun("{\"GameLevelPass1\":1,\"PlayerDiamond\":12,\"PlayerGold\":40}");
-		run.PlayWithoutException(GameRun.ToMap
-			+ "click levelIcon(Clone) 2;wait 1;click playButton;wait 1;click goToStoreButton;wait 1;click buyEnegyButton;wait 1");
-		run.Play(GameRun.ToMap + "show");
-
-		Assert.Contains("energyNumberLabel: label \"5\"", run.output);
-		Assert.Contains("energyStatusLabel: label \"FULL\"", run.output);
-		Assert.Contains("diamondLabel: label \"2\"", run.output);
-		Assert.Contains("goldLabel: label \"40\"", run.output);
-	}
-
-	[Fact]
 	public void EnergyComesBackAfterHalfAnHourAndTheCountdownStartsAgain()
 	{
 		GameRun run = new GameRun("{\"PlayerEnergy\":2,\"LastGetEnergyTime\":\"" + Ago(31) + "\"}");
@@ -200,52 +186,6 @@ public class MapAndStartTests
 		Assert.Contains("BottomBar/nextGroupButton: sprite nextGroupButton @ (840, 260)", screens[0]);
 		Assert.Contains("propsUIGrid/propObjectUI: sprite propObjectUI @ (240, 100)", screens[1]);
 		Assert.Contains("propsUIGrid/propObjectUI: sprite propObjectUI @ (240, 255)", six);
-	}
-
-	[Fact]
-	public void StoreSellsPropsAndGoldForDiamonds()
-	{
-		GameRun run = new GameRun("{\"PlayerDiamond\":25}");
-		string shown = run.PlayWithoutException(GameRun.ToMap
-			+ "click storeButton;wait 1;click payButton;wait 3;click addGoldButton;wait 1;click payButton;wait 1;show");
-
-		Assert.Contains("successfulUI/getCount: label \"100\"", shown);
-		Assert.Equal(3, run.Pref("Props_ClearLattice"));
-		Assert.Equal(100, run.Pref("PlayerGold"));
-		Assert.Equal(5, run.Pref("PlayerDiamond"));
-	}
-
-	[Fact]
-	public void DiamondPackForMoneyIsNotGrantedWhenUnpaid()
-	{
-		string shown = new GameRun("{\"PlayerDiamond\":4}")
-			.PlayWithoutException(GameRun.ToMap + "click addDiamondButton;wait 1;click payButton;wait 2;show");
-
-		Assert.Contains("Product Purchase Failed", shown);
-		Assert.Contains("diamondLabel: label \"4\"", shown);
-		Assert.DoesNotContain("SUCCESSFUL PURCHASE", shown);
-	}
-
-	[Fact]
-	public void StoreVideoGivesThreeDiamondsAndListsEachPackOnce()
-	{
-		GameRun run = new GameRun();
-		string shown = run.PlayWithoutException(GameRun.ToMap + "click addDiamondButton;wait 1;click watchVideoGetDiamondUI_WatchButton;wait 2;show");
-
-		Assert.Contains("diamondLabel: label \"3\"", shown);
-		Assert.Equal(1, run.Pref("Player_VideoGetDiamond"));
-		string[] packs = Lines(shown, "goodsObjectUI").Where(l => l.Contains("getCountLabel")).ToArray();
-		Assert.Equal(6, packs.Length);
-		Assert.Equal(6, packs.Select(l => l.Substring(l.IndexOf('@'))).Distinct().Count());
-	}
-
-	[Fact]
-	public void EmptyPropSlotOpensTheStoreOnItsPropsPage()
-	{
-		string shown = new GameRun().PlayWithoutException(GameRun.ToMap + "click levelIcon(Clone);wait 1;click propsInfo0;wait 1;show");
-
-		Assert.Contains("UI_StoreUI/background: texture StoreBackground", shown);
-		Assert.Contains("goodsObjectUI/goodsIcon: texture ClearLattice", shown);
 	}
 
 	[Fact]

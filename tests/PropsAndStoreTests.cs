@@ -51,8 +51,9 @@ public class PropsAndStoreTests
 		string shown = run.PlayWithoutException(GameRun.ToLevel(1) + "show;click propObjectUI;wait 1;down 348 696;up 348 696;click yesButton;wait 3");
 		Assert.Contains("propObjectUI/countLabel: label \"3\"", shown);
 
-		shown = run.Play(GameRun.ToMap + "click levelIcon(Clone);wait 1;show");
+		shown = run.Play(GameRun.ToMap + "click levelIcon(Clone);wait 1;show;click propsInfo1;wait 1;show");
 		Assert.Contains("showInfoObj/countLabel: label \"2\"", shown);
+		Assert.Contains("goodsObjectUI/goodsIcon: texture ClearLattice", shown);
 	}
 
 	[Fact]
@@ -110,11 +111,13 @@ public class PropsAndStoreTests
 	[Fact]
 	public void EnergyIsRefilledForTenDiamondsOrTheDiamondPageOpens()
 	{
-		GameRun run = new GameRun("{\"PlayerEnergy\":2,\"PlayerDiamond\":12}");
-		string shown = run.PlayWithoutException(GameRun.ToMap + "click addEnergyButton;wait 1;click buyEnegyButton;wait 1;show");
+		GameRun run = new GameRun("{\"GameLevelPass1\":1,\"PlayerDiamond\":12}");
+		string shown = run.PlayWithoutException(GameRun.ToMap
+			+ "click levelIcon(Clone) 2;wait 1;click playButton;wait 1;click goToStoreButton;wait 1;click buyEnegyButton;wait 1;show");
 		Assert.Contains("energyNumberLabel: label \"5\"", shown);
 		Assert.Contains("diamondLabel: label \"2\"", shown);
 		Assert.DoesNotContain("UI_StoreUI/background", shown);
+		Assert.Equal(5, run.Pref("PlayerEnergy"));
 
 		run = new GameRun("{\"PlayerEnergy\":2,\"PlayerDiamond\":9}");
 		shown = run.Play(GameRun.ToMap + "click addEnergyButton;wait 1;click buyEnegyButton;wait 1;show");
