@@ -298,7 +298,7 @@ public static class GameScene
 		over.tweenPosition = SceneBuilder.Tween<TweenPosition>(go);
 		over.tweenPosition.duration = 0.5f;
 		over.tweenPosition.onFinished.Add(new EventDelegate(over, "OnUIFishing"));
-		over.background = SceneBuilder.Child(go, "background");
+		over.background = SceneBuilder.Backdrop(SceneBuilder.Child(go, "background"));
 		over.levelLabel = SceneBuilder.Add<UILabel>(go, "levelLabel", 0, 600);
 		over.gameScoreLabel = SceneBuilder.Add<UILabel>(go, "gameScoreLabel", 0, 450);
 		over.targetScoreLabel = SceneBuilder.Add<UILabel>(go, "targetScoreLabel", 0, 300);

@@ -11,8 +11,8 @@ public static class LevelScene
 		GameObject ui = SceneBuilder.Root("UI Root");
 		Map(ui);
 		TargetUI(ui);
-		Store(ui);
 		VideoRewardsUI(ui);
+		Store(ui);
 		FriendsUI(ui);
 
 		GameObject quit = SceneBuilder.Child(ui, "UI_EscapeQuitUI", 0, -800);
@@ -32,7 +32,7 @@ public static class LevelScene
 	{
 		UI_StoreUI store = SceneBuilder.Add<UI_StoreUI>(ui, "UI_StoreUI");
 		store.tweenPosition = SceneBuilder.Tween<TweenPosition>(store.gameObject);
-		store.background = Texture(store.gameObject, "background", "StoreBackground", 0, 0).gameObject;
+		store.background = SceneBuilder.Backdrop(Texture(store.gameObject, "background", "StoreBackground", 0, 0).gameObject);
 		store.puzzlePopProps = Resources.Load("PuzzlePopPropsSetting", typeof(PuzzlePopProps)) as PuzzlePopProps;
 		store.diamondTexture = Resources.Load<Texture2D>("Textures/Diamond");
 		store.goldTexture = Resources.Load<Texture2D>("Textures/Gold");
@@ -190,7 +190,7 @@ public static class LevelScene
 		target.gameObject.AddComponent<UIPanel>();
 		target.tweenPosition = SceneBuilder.Tween<TweenAlpha>(target.gameObject);
 		target.tweenPosition.duration = 0.3f;
-		target.background = Texture(target.gameObject, "background", "TargetBackground", 0, 0).gameObject;
+		target.background = SceneBuilder.Backdrop(Texture(target.gameObject, "background", "TargetBackground", 0, 0).gameObject);
 		target.levelLabel = Label(target.gameObject, "levelLabel", null, 0, 620);
 		target.levelStars = new UISprite[3];
 		for(int i = 0; i < 3; i++)
@@ -253,7 +253,7 @@ public static class LevelScene
 	{
 		UI_VideoRewardsUI video = SceneBuilder.Add<UI_VideoRewardsUI>(ui, "UI_VideoRewardsUI");
 		video.tweenPosition = SceneBuilder.Tween<TweenPosition>(video.gameObject);
-		video.background = Texture(video.gameObject, "background", "VideoBackground", 0, 0).gameObject;
+		video.background = SceneBuilder.Backdrop(Texture(video.gameObject, "background", "VideoBackground", 0, 0).gameObject);
 		video.timeLabel = Label(video.gameObject, "timeLabel", null, 0, 300);
 		video.defulUI = SceneBuilder.Child(video.gameObject, "defulUI");
 		Label(video.defulUI, "DefulLabel", "OUT OF ENERGY", 0, 150);

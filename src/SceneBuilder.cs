@@ -77,6 +77,16 @@ public static class SceneBuilder
 	}
 
 	/// <summary>
+	/// 界面的全屏背景：挡住没点到界面按钮的点击。
+	/// A screen's full-screen backdrop: its collider, behind the screen's buttons, takes the taps that miss them.
+	/// </summary>
+	public static GameObject Backdrop(GameObject background)
+	{
+		background.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1);
+		return background;
+	}
+
+	/// <summary>
 	/// A tween the scene file would have switched off: it plays when the code starts it.
 	/// </summary>
 	public static T Tween<T>(GameObject go) where T : UITweener

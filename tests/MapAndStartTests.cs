@@ -94,7 +94,7 @@ public class MapAndStartTests
 	{
 		string[] screens = new GameRun("{\"GameLevelPass1\":1,\"GameLevelPass3\":1}").Screens(GameRun.ToMap
 			+ "click levelIcon(Clone) 4;wait 1;click UI_GameLevelTargetUI/closeButton;wait 1;show;"
-			+ "click levelIcon(Clone) 4;wait 1;show;click levelIcon(Clone) 2;wait 1;show");
+			+ "click levelIcon(Clone) 4;wait 1;show;click levelIcon(Clone) 2;wait 1;show;down 540 960;up 540 960;wait 1;show");
 
 		Assert.DoesNotContain("UI_GameLevelTargetUI/", screens[0]);
 		Assert.Contains("levelLabel: label \"Level:4\"", screens[1]);
@@ -103,6 +103,8 @@ public class MapAndStartTests
 		Assert.Contains("levelLabel: label \"Level:2\"", screens[2]);
 		Assert.Equal(3, Lines(screens[2], "targetIconRoot/targetIcon").Length);
 		Assert.Empty(Lines(screens[2], "LetterObjectUI(Clone)"));
+		// a tap on the open screen, over level 4's icon beneath, stays on the screen
+		Assert.Contains("levelLabel: label \"Level:2\"", screens[3]);
 	}
 
 	[Fact]
