@@ -111,18 +111,7 @@ public static class LevelScene
 		map.gameLevelRoot.AddComponent<UICenterOnChild>();
 		map.mapRoot = SceneBuilder.Child(map.gameLevelRoot, "mapRoot");
 
-		UITexture backgroundTexture = Texture(map.mapRoot, "MapBackground", "MapBackground", 0, 0);
-		UI_GameLevel_MapBackground background = backgroundTexture.gameObject.AddComponent<UI_GameLevel_MapBackground>();
-		background.backgroundTexture = backgroundTexture;
-		background.animation = backgroundTexture.gameObject.AddComponent<Animation>();
-		background.animation.clip = new AnimationClip { name = "MapCloudAnimation", length = 1f };
-		UI_GameLevelLineInfo lineInfo = SceneBuilder.Add<UI_GameLevelLineInfo>(map.mapRoot, "UI_GameLevelLineInfo");
-		lineInfo.linePoints.Add(new Vector3(-250, -400, 0));
-		lineInfo.linePoints.Add(new Vector3(150, -200, 0));
-		lineInfo.linePoints.Add(new Vector3(-150, 0, 0));
-		lineInfo.linePoints.Add(new Vector3(250, 200, 0));
-		lineInfo.linePoints.Add(new Vector3(0, 400, 0));
-		map.gameLevelMapData = new[] { new UI_GameLevelSelectUI.GameLevelMapData { lineInfo = lineInfo, background = background } };
+		map.gameLevelMapData = new[] { MapData(map.mapRoot, 0), MapData(map.mapRoot, map.groupDistance) };
 
 		map.lineRenderer = SceneBuilder.Add<LineRenderer>(map.gameLevelRoot, "lineRenderer");
 		map.lineRenderer.material.mainTexture = Resources.Load<Texture2D>("Textures/MapLine");
@@ -153,6 +142,26 @@ public static class LevelScene
 		bottom.AddComponent<UIMatchAD>();
 		map.backGroupButton = SceneBuilder.Button(bottom, "backGroupButton", -300, -850);
 		map.nextGroupButton = SceneBuilder.Button(bottom, "nextGroupButton", 300, -850);
+	}
+
+	/// <summary>
+	/// 一组地图：背景和路线。
+	/// One map page: its background at height y and its road's points.
+	/// </summary>
+	static UI_GameLevelSelectUI.GameLevelMapData MapData(GameObject mapRoot, float y)
+	{
+		UITexture backgroundTexture = Texture(mapRoot, "MapBackground", "MapBackground", 0, y);
+		UI_GameLevel_MapBackground background = backgroundTexture.gameObject.AddComponent<UI_GameLevel_MapBackground>();
+		background.backgroundTexture = backgroundTexture;
+		background.animation = backgroundTexture.gameObject.AddComponent<Animation>();
+		background.animation.clip = new AnimationClip { name = "MapCloudAnimation", length = 1f };
+		UI_GameLevelLineInfo lineInfo = SceneBuilder.Add<UI_GameLevelLineInfo>(mapRoot, "UI_GameLevelLineInfo");
+		lineInfo.linePoints.Add(new Vector3(-250, -400, 0));
+		lineInfo.linePoints.Add(new Vector3(150, -200, 0));
+		lineInfo.linePoints.Add(new Vector3(-150, 0, 0));
+		lineInfo.linePoints.Add(new Vector3(250, 200, 0));
+		lineInfo.linePoints.Add(new Vector3(0, 400, 0));
+		return new UI_GameLevelSelectUI.GameLevelMapData { lineInfo = lineInfo, background = background };
 	}
 
 	/// <summary>

@@ -25,18 +25,16 @@ public class MapAndStartTests
 	public void MapShowsProgressWalletAndCentresOnTheLastOpenLevel()
 	{
 		string shown = new GameRun("{\"GameLevelPass1\":1,\"GameLevelStar0\":2,\"PlayerDiamond\":7,\"PlayerGold\":40,\"PlayerEnergy\":5}")
-			.PlayWithoutException(GameRun.ToMap + "show;click nextGroupButton;wait 2;show");
+			.PlayWithoutException(GameRun.ToMap + "show");
 
 		string[] icons = Lines(shown, "gameLevelRoot/levelIcon(Clone)");
-		Assert.Equal(10, icons.Length);
+		Assert.Equal(5, icons.Length);
 		Assert.EndsWith("@ (540, 960) [tap]", icons[1].Trim());
 		Assert.DoesNotContain("[tap]", icons[2]);
 		Assert.Equal(2, Lines(shown, "openObj/star").Take(3).Count(l => l.Contains("star_gold")));
 		Assert.Contains("diamondLabel: label \"7\"", shown);
 		Assert.Contains("goldLabel: label \"40\"", shown);
 		Assert.Contains("energyStatusLabel: label \"FULL\"", shown);
-		// one group only: the next-group button reloads nothing
-		Assert.Single(Lines(shown, "scene Level loaded"));
 	}
 
 	[Fact]
