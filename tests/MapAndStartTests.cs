@@ -37,6 +37,25 @@ public class MapAndStartTests
 		Assert.Contains("energyStatusLabel: label \"FULL\"", shown);
 	}
 
+	// Two groups: next and back reload the map behind the curtain, then stop at the ends; a drag down brings up
+	// level 6, locked until level 5 is passed; a drag up brings back level 1.
+	[Fact]
+	public void GroupButtonsReloadTheMapAndADragScrollsToTheSecondGroup()
+	{
+		GameRun run = new GameRun();
+		string[] screens = run.Screens(GameRun.ToMap + "click nextGroupButton;show;wait 2;click nextGroupButton;wait 2;"
+			+ "click backGroupButton;show;wait 2;click backGroupButton;wait 2;drag 540 1800 540 200;show;drag 540 200 540 1800;show");
+		string open = new GameRun("{\"GameLevelPass5\":1}").Screens(GameRun.ToMap + "show")[0];
+
+		Assert.Equal(3, Lines(run.output, "scene Level loaded").Length);
+		Assert.All(screens.Take(2), s => Assert.Contains("UI_LoadingUI: texture Loading, playing LoadingAnimation", s));
+		Assert.Contains("levelIcon(Clone)/levelLabel: label \"6\" @ (540, 1520)", screens[2]);
+		Assert.Contains("closeObj/Lock: sprite ic_lock @ (540, 1520)", screens[2]);
+		Assert.Contains("levelIcon(Clone)/levelLabel: label \"1\" @ (540, 960)", screens[3]);
+		Assert.Contains("levelIcon(Clone)/levelLabel: label \"6\" @ (540, 960)", open);
+		Assert.Contains("gameLevelRoot/levelIcon(Clone): sprite btn_level @ (540, 960) [tap]", open);
+	}
+
 	[Fact]
 	public void FacebookLogInHidesTheButtonAndNamesThePlayerOnTheMap()
 	{

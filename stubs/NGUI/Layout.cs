@@ -61,6 +61,8 @@ public class UIGrid : UIWidgetContainer
 	}
 }
 
+// A finger that goes down on nothing tappable and moves drags the content: the object moves with the finger and
+// the panel's clip offset the other way.
 public class UIScrollView : MonoBehaviour
 {
 	public delegate void OnDragNotification();
@@ -68,6 +70,40 @@ public class UIScrollView : MonoBehaviour
 	public OnDragNotification onDragStarted;
 	public OnDragNotification onDragFinished;
 	public OnDragNotification onMomentumMove;
+
+	bool mPressed;
+	bool mDragStarted;
+	Vector3 mLastPos;
+
+	void Update()
+	{
+		if (Input.GetMouseButtonDown(0))
+		{
+			mPressed = Player.pressed == null;
+			mLastPos = Input.mousePosition;
+		}
+		if (!mPressed)
+			return;
+		Vector3 delta = transform.InverseTransformPoint(Input.mousePosition) - transform.InverseTransformPoint(mLastPos);
+		mLastPos = Input.mousePosition;
+		if (delta != Vector3.zero)
+		{
+			if (!mDragStarted && onDragStarted != null)
+				onDragStarted();
+			mDragStarted = true;
+			UIPanel panel = GetComponent<UIPanel>();
+			panel.clipOffset -= new Vector2(delta.x, delta.y);
+			transform.localPosition += delta;
+			if (onMomentumMove != null)
+				onMomentumMove();
+		}
+		if (Input.GetMouseButtonUp(0))
+		{
+			if (mDragStarted && onDragFinished != null)
+				onDragFinished();
+			mPressed = mDragStarted = false;
+		}
+	}
 }
 
 // Moves the panel on the same object so the target sits at the centre of its view.

@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static Action onShow;
         static readonly ConcurrentQueue<Action> later = new ConcurrentQueue<Action>();
         static bool initialized;
-        static BoxCollider pressed;
+        internal static BoxCollider pressed;
 
         public static void Main(string[] args)
         {
