@@ -25,18 +25,35 @@ public class MapAndStartTests
 	public void MapShowsProgressWalletAndCentresOnTheLastOpenLevel()
 	{
 		string shown = new GameRun("{\"GameLevelPass1\":1,\"GameLevelStar0\":2,\"PlayerDiamond\":7,\"PlayerGold\":40,\"PlayerEnergy\":5}")
-			.PlayWithoutException(GameRun.ToMap + "show;click nextGroupButton;wait 2;show");
+			.PlayWithoutException(GameRun.ToMap + "show");
 
 		string[] icons = Lines(shown, "gameLevelRoot/levelIcon(Clone)");
-		Assert.Equal(10, icons.Length);
+		Assert.Equal(5, icons.Length);
 		Assert.EndsWith("@ (540, 960) [tap]", icons[1].Trim());
 		Assert.DoesNotContain("[tap]", icons[2]);
 		Assert.Equal(2, Lines(shown, "openObj/star").Take(3).Count(l => l.Contains("star_gold")));
 		Assert.Contains("diamondLabel: label \"7\"", shown);
 		Assert.Contains("goldLabel: label \"40\"", shown);
 		Assert.Contains("energyStatusLabel: label \"FULL\"", shown);
-		// one group only: the next-group button reloads nothing
-		Assert.Single(Lines(shown, "scene Level loaded"));
+	}
+
+	// Two groups: next and back reload the map behind the curtain, then stop at the ends; a drag down brings up
+	// level 6, locked until level 5 is passed; a drag up brings back level 1.
+	[Fact]
+	public void GroupButtonsReloadTheMapAndADragScrollsToTheSecondGroup()
+	{
+		GameRun run = new GameRun();
+		string[] screens = run.Screens(GameRun.ToMap + "click nextGroupButton;show;wait 2;click nextGroupButton;wait 2;"
+			+ "click backGroupButton;show;wait 2;click backGroupButton;wait 2;drag 540 1800 540 200;show;drag 540 200 540 1800;show");
+		string open = new GameRun("{\"GameLevelPass5\":1}").Screens(GameRun.ToMap + "show")[0];
+
+		Assert.Equal(3, Lines(run.output, "scene Level loaded").Length);
+		Assert.All(screens.Take(2), s => Assert.Contains("UI_LoadingUI: texture Loading, playing LoadingAnimation", s));
+		Assert.Contains("levelIcon(Clone)/levelLabel: label \"6\" @ (540, 1520)", screens[2]);
+		Assert.Contains("closeObj/Lock: sprite ic_lock @ (540, 1520)", screens[2]);
+		Assert.Contains("levelIcon(Clone)/levelLabel: label \"1\" @ (540, 960)", screens[3]);
+		Assert.Contains("levelIcon(Clone)/levelLabel: label \"6\" @ (540, 960)", open);
+		Assert.Contains("gameLevelRoot/levelIcon(Clone): sprite btn_level @ (540, 960) [tap]", open);
 	}
 
 	[Fact]
