@@ -1333,7 +1333,7 @@ public class GameManger : MonoBehaviour {
 							newPopLayer.layerObject.transform.localPosition = popPosition;
 							curTouchLattice.AddDefulLayer(newPopLayer);
 							yield return StartCoroutine(LatticePop(curTouchLattice, true, 
-							                                       curTouchDefulLayer.layerObject.GetComponent<UI_ItemUI>().item,
+							                                       curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item,
 							                                       GamePopType.DefulPop));
 						}
 						havePopPropsCompose = true;
@@ -1419,7 +1419,7 @@ public class GameManger : MonoBehaviour {
 						curTouchItemUI.effectSize = new Vector2(2, 3);
 
 					yield return StartCoroutine(LatticePop(curTouchLattice, true, 
-					                                       curTouchDefulItemUI.item,
+					                                       curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item,
 					                                       GamePopType.DefulPop));
 
 					List<Lattice> havePropLattice = new List<Lattice>();
@@ -1428,7 +1428,7 @@ public class GameManger : MonoBehaviour {
 						Lattice thisToPopLattice = toPopLattices[a];
 						if(GetPropsLayerFromLattice(thisToPopLattice) == null)
 						{
-							StartCoroutine(LatticePop(thisToPopLattice, false, curTouchDefulItemUI.item, GamePopType.HorizontalPop));
+							StartCoroutine(LatticePop(thisToPopLattice, false, curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item, GamePopType.HorizontalPop));
 						}
 						else
 						{
@@ -1437,7 +1437,7 @@ public class GameManger : MonoBehaviour {
 					}
 					for(int p = 0; p < havePropLattice.Count; p ++)
 					{
-						yield return StartCoroutine(LatticePop(havePropLattice[p], false, curTouchDefulItemUI.item, GamePopType.HorizontalPop));
+						yield return StartCoroutine(LatticePop(havePropLattice[p], false, curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item, GamePopType.HorizontalPop));
 					}
 					
 					havePopPropsCompose = true;
@@ -2814,15 +2814,16 @@ public class GameManger : MonoBehaviour {
 		{
 			if(canReplacedLattices.Count <= 0)
 				break;
-			for(int b = 0; b < newSpecialEvents.Count; b ++)
+			for(int b = 0; b < newSpecialEvents.Count && canReplacedLattices.Count > 0; b ++)
 			{
 				Item.SpecialEventSetting thisSpecialEvent = newSpecialEvents[b];
-				if(repllacedItemLattices.Count < b + 1)
+				int dicIndex = replacedSpecialEventDic.IndexOf(thisSpecialEvent);
+				while(repllacedItemLattices.Count < dicIndex + 1)
 				{
 					repllacedItemLattices.Add(new List<Lattice>());
 				}
 				Lattice thisReplacedLattice = canReplacedLattices[Random.Range(0, canReplacedLattices.Count)];
-				repllacedItemLattices[b].Add(thisReplacedLattice);
+				repllacedItemLattices[dicIndex].Add(thisReplacedLattice);
 				canReplacedLattices.Remove(thisReplacedLattice);
 				thisSpecialEvent.count --;
 				if(thisSpecialEvent.count <= 0)

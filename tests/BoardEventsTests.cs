@@ -243,6 +243,56 @@ public class BoardEventsTests
 	}
 
 	[Fact]
+	public void EachReplaceEventGetsItsOwnCellsWhileCellsLast()
+	{
+		foreach (int[] counts in new[] { new[] { 2, 3 }, new[] { 30, 30 } })
+		{
+			StringWriter log = Boot();
+			GameLevel level = Level(0);
+			Item crate = Find("Crate");
+			crate.life = 1;
+			// The crate turns counts[0] cells Red (its own event) and counts[1] Blue.
+			crate.onPlayerDeathSpecialEvent[1].count = counts[0];
+			crate.onPlayerDeathSpecialEvent.Add(new Item.SpecialEventSetting { eventType = ItemSpecialEventType.ReplacedItems, item = Find("Blue"), count = counts[1] });
+			level.GetLattice(1, 1).GetDefulLayer(0).layerObject = crate.gameObject;
+			Play(level);
+			Dictionary<string, int> replaced = new Dictionary<string, int>();
+			GameManger.inter.onReplacedItems += (cells, item) => replaced[item.name] = cells.Count;
+
+			// The swap pops the crate; the replacing comes when the next move (one that swaps back) ends.
+			Player.Command("drag 476 440 604 440");
+			Player.Command("wait 6");
+			Player.Command("drag 220 440 348 440");
+			Player.Command("wait 4");
+			Assert.DoesNotContain("Exception", log.ToString());
+			if (counts[0] == 2)
+				Assert.Equal(new[] { 2, 3 }, new[] { replaced["Red"], replaced["Blue"] });
+			else // Fewer free cells than both ask for: the events take turns until none is left.
+				Assert.InRange(replaced["Red"] - replaced["Blue"], 0, 1);
+		}
+	}
+
+	[Fact]
+	public void APieceWithNothingUnderItSwappedOntoALinePieceStillBlasts()
+	{
+		foreach (string other in new[] { "PropH", "PropBomb" })
+		{
+			StringWriter log = Boot();
+			GameLevel level = Level(0);
+			// (2,0) holds a line piece over its Green; (3,0) holds only a piece, and it is dragged onto (2,0).
+			level.GetLattice(2, 0).AddDefulLayer(new Lattice.LatticeLayer { layerObject = Find("PropV").gameObject });
+			level.GetLattice(3, 0).GetDefulLayer(0).layerObject = Find(other).gameObject;
+			Play(level);
+
+			Player.Command("drag 604 440 476 440");
+			Player.Command("wait 5");
+			Assert.DoesNotContain("Exception", log.ToString());
+			Assert.Equal(7, GameManger.gamingData.getGameStep);
+			Assert.Equal(GameStatus.Gaming, GameManger.inter.gameStatus);
+		}
+	}
+
+	[Fact]
 	public void ClosingTheSolvePanelHidesTheBannerOnASevenRowBoard()
 	{
 		StringWriter log = Boot();
