@@ -690,7 +690,6 @@ public class UI_ItemUI : MonoBehaviour
                 break;
         } 
         MoveNewPosition();       // 执行移动
-        StopAllCoroutines();
     }
 	
 	/// <summary>

@@ -35,9 +35,9 @@ public class UI_LineLatticesUI : MonoBehaviour {
 		if (lineNotes.Count>1) {
 			for (int i=1; i<lineNotes.Count; i++) {
 				UISprite drawLine=null;
-				if(i<lines.Count)
+				if(i-1<lines.Count)
 				{
-					drawLine=lines[i];
+					drawLine=lines[i-1];
 					drawLine.gameObject.SetActive(true);
 				}else{
 					drawLine=NGUITools.AddChild<UISprite>(this.gameObject);
@@ -92,9 +92,9 @@ public class UI_LineLatticesUI : MonoBehaviour {
 				}
 			}
 
-			if(lineNotes.Count<lines.Count)
+			if(lineNotes.Count-1<lines.Count)
 			{
-				HideLine(lineNotes.Count);
+				HideLine(lineNotes.Count-1);
 			}
 		} else {
 			HideLine(0);

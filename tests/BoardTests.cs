@@ -219,6 +219,23 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void APieceKeepsAStateChangeDueAfterItsMoveEnds()
+	{
+		new GameRun("{}").Boot(GameRun.ToLevel(1));
+		UI_ItemUI piece = GameManger.inter.getLatticeMatrix.GetLattice(0, 0).GetLastDefulLayer().layerObject.GetComponent<UI_ItemUI>();
+		List<ItemGaingType> seen = new List<ItemGaingType>();
+		piece.onItemGamingTypeChange += type => seen.Add(type);
+		Vector3 at = piece.transform.localPosition;
+
+		piece.SetGamingType(ItemGaingType.Prompt, 0.3f);
+		piece.SetPos(at.x, at.y + 128, false);
+		piece.SetPos(at.x, at.y, false);
+		piece.StartMove(0, ItemMoveType.Switch);
+		Player.Command("wait 1");
+		Assert.Contains(ItemGaingType.Prompt, seen);
+	}
+
+	[Fact]
 	public void TheAwardSoundComesWithTheChainThatEarnsTheAward()
 	{
 		new GameRun(Opened).Boot(GameRun.ToLevel(3) + "click okButton;down 220 952");
@@ -231,6 +248,9 @@ public class BoardTests
 			Player.Command("move " + cell);
 			heard.Add(sound.lastOneShot.name);
 		}
+		// One line a step of the chain, none left over from when it was shorter.
+		Player.Command("show");
+		Assert.Equal(cells.Length, Count(Player.output.ToString(), "sprite Line_01"));
 		Player.Command("up 604 440");
 		Player.Command("wait 3");
 
