@@ -34,11 +34,11 @@ public class FllowLineParticles : MonoBehaviour
         if (showFllowParticlesList.Count > 0)
         {
 
-            for (int i = 0; i < showFllowParticlesList.Count; i++)
+            for (int i = showFllowParticlesList.Count - 1; i >= 0; i--)
             {
                 ShowFllowParticles showFllowParticles = showFllowParticlesList[i];
 
-                for (int j = 0; j < showFllowParticles.moveNotes.Count; j++)
+                for (int j = showFllowParticles.moveNotes.Count - 1; j >= 0; j--)
                 {
                     MoveNote note = showFllowParticles.moveNotes[j];
                     Vector3 notePosition = note.note.transform.position;

@@ -308,10 +308,13 @@ public class GameUI : MonoBehaviour {
                 break;
             case 2:
                 scoreBar.value = 0.3f * ((GameManger.gamingData.getGameScore - GameManger.getGameLevel.starScores[1]) * 1f / (GameManger.getGameLevel.starScores[2] - GameManger.getGameLevel.starScores[1])) + 0.7f;
+                scoreStar[0].spriteName = "star_gold";
                 scoreStar[1].spriteName = "star_gold";
                 break;
             case 3:
                 scoreBar.value = 1;
+                scoreStar[0].spriteName = "star_gold";
+                scoreStar[1].spriteName = "star_gold";
                 scoreStar[2].spriteName = "star_gold";
                 break;
         }

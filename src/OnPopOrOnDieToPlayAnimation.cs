@@ -26,7 +26,7 @@ public class OnPopOrOnDieToPlayAnimation : MonoBehaviour {
         // and 2 onward are hidden.
         for (int i = 0; i < animations.Length; i++)
          {
-            if (i <= itemUI.itemLevel)
+            if (i <= (itemUI == null ? 0 : itemUI.itemLevel))
             {
                 animations[i].gameObject.SetActive(true);
             }

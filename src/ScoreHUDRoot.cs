@@ -29,7 +29,7 @@ public class ScoreHUDRoot : MonoBehaviour
 		// Update is called once per frame
 		void Update ()
 		{
-				for (int i = 0; i < showLabelList.Count; i++) {
+				for (int i = showLabelList.Count - 1; i >= 0; i--) {
 						UILabel hideLabel = showLabelList [i];
 						if (hideLabel.GetComponent<TweenScale> ().enabled == false) {
 								hideLabel.gameObject.SetActive (false);

@@ -219,7 +219,8 @@ public class UI_GameLevelTargetUI : MonoBehaviour {
 			inter.targetIconTweenScales [i].gameObject.SetActive (false);
 		}
 
-		AudionManger.inter.Play ("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
+		if (inter.background.activeSelf)
+			AudionManger.inter.Play ("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
 		isShow = false;
 	}
 

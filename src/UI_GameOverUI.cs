@@ -216,12 +216,13 @@ public class UI_GameOverUI : MonoBehaviour {
 		inter.tweenPosition.from = inter.showPosition;
 		inter.tweenPosition.to = inter.hidePosition;
 		inter.tweenPosition.ResetToPlay ();
+		if (inter.background.activeSelf)
+			AudionManger.inter.Play ("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
 		inter.background.SetActive (false);
 		for (int i = 0; i < inter.targetIconTweenScales.Count; i++) {
 			inter.targetIconTweenScales [i].gameObject.SetActive (false);
 		}
 
-		AudionManger.inter.Play ("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
 		isShow = false;
 	}
 

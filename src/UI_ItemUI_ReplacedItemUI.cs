@@ -28,7 +28,7 @@ public class UI_ItemUI_ReplacedItemUI : MonoBehaviour
 
 	void Update(){
 		if (showTweenPosition.Count >0) {
-			for (int i=0; i<showTweenPosition.Count; i++) {
+			for (int i=showTweenPosition.Count-1; i>=0; i--) {
 				if(showTweenPosition[i].gameObject.activeSelf==false){
 					TweenPosition showTween=showTweenPosition[i];
 					if(!hideTweenPosition.Contains(showTween))

@@ -359,9 +359,10 @@ public class UI_StoreUI : MonoBehaviour
         inter.tweenPosition.to = inter.hidePosition;
         inter.tweenPosition.ResetToPlay();
 
+        if (inter.background.activeSelf)
+            AudionManger.inter.Play("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
         inter.background.SetActive(false);
 
-        AudionManger.inter.Play("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
         isShow = false;
     }
     // Update is called once per frame
