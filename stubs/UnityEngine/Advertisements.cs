@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): ready once initialized; a shown ad reports Finished on the next frame.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): ready once initialized, unless test code clears `ready`; a shown ad reports Finished on the next frame.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		static bool ready;
+		internal static bool ready;
 
 		public static void Initialize(string gameId)
 		{
