@@ -44,8 +44,8 @@ public class UI_VideoRewardsUI : MonoBehaviour {
             showAddEnergy = false;
         }
 
-        // Checked every frame, so the button vanishes once canGetVideoReward turns false; nothing
-        // in this class turns it back on.
+        // Checked every frame, so the button vanishes once canGetVideoReward turns false; Show
+        // turns it back on only with a ready ad.
         if(!PlayerDataManger.inter.canGetVideoReward) {
             inter.watchButton.gameObject.SetActive(false);
         }
@@ -86,10 +86,8 @@ public class UI_VideoRewardsUI : MonoBehaviour {
         inter.defulUI.SetActive(true);
         inter.addEnergyUI.SetActive(false);
 
-        // Without a ready ad the watch button is hidden.
-        if (!Advertisement.IsReady()) {
-            inter.watchButton.gameObject.SetActive(false);
-        }
+        // The watch button shows only with a ready ad.
+        inter.watchButton.gameObject.SetActive(Advertisement.IsReady());
 
         AudionManger.inter.Play("PUZZLE_Success_Harp_Three_Note_Fast_Wet_stereo");
     }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 // The Start and Level scenes played as a player does: start-up, the loading curtain, Facebook, back key, the
@@ -137,6 +138,24 @@ public class MapAndStartTests
 		Assert.Contains("Umeng GA.StartLevel level2", shown);
 		Assert.Equal(1, run.Pref("PlayerEnergy"));
 		Assert.Equal(1, run.Pref("Player_VideoGetEnerg"));
+
+		// In-process: opened while no ad is ready, the panel offers the video again once one is.
+		new GameRun("{\"GameLevelPass1\":1}").Boot(GameRun.ToMap + "click levelIcon(Clone) 2;wait 1");
+		Advertisement.ready = false;
+		try
+		{
+			foreach (string line in "click playButton;wait 1;show;click UI_VideoRewardsUI/closeButton;wait 1".Split(';'))
+				Player.Command(line);
+		}
+		finally
+		{
+			Advertisement.ready = true;
+		}
+		foreach (string line in "click playButton;wait 1;show".Split(';'))
+			Player.Command(line);
+		string[] screens = Player.output.ToString().Split("== screen");
+		Assert.DoesNotContain("defulUI/watchButton", screens[1]);
+		Assert.Contains("defulUI/watchButton: sprite watchButton @ (340, 860) [tap]", screens[2]);
 	}
 
 	[Fact]
