@@ -121,9 +121,7 @@ public class UI_GameOver_AddStepUI : MonoBehaviour {
 		inter.gameObject.SetActive (true);
 		isShow = true;
 
-		if (!Advertisement.IsReady ()) {
-			inter.watchVideoButton.gameObject.SetActive (false);
-		}
+		inter.watchVideoButton.gameObject.SetActive (Advertisement.IsReady ());
 	}
 
 	public static void Hide ()
