@@ -38,7 +38,7 @@ public class UI_PopPropObjectUI : MonoBehaviour
             return;
         }
 
-        if (propsData.playerOwnCount > 0)
+        if (propsData.playerOwnCount >= 0)
         {
             if (count != propsData.playerOwnCount)
             {
