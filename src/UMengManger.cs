@@ -44,7 +44,7 @@ public class UMengManger : MonoBehaviour {
         };
 
         SceneManager.sceneUnloaded += (scene) => {
-            Umeng.Analytics.PageEnd(SceneManager.GetActiveScene().name);
+            Umeng.Analytics.PageEnd(scene.name);
         };
         } catch{};
     }
