@@ -10,10 +10,11 @@ public class UmengManager : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Assumes calls alternate: the first pauses, the next resumes, flipping isPause each time.
+    /// Follows the engine's pause status: paused sends onPause, not paused sends onResume.
     /// </summary>
-    private void OnApplicationPause()
+    private void OnApplicationPause(bool pauseStatus)
     {
+        isPause = pauseStatus;
         if (isPause)
         {
             Umeng.Analytics.onPause();
@@ -22,7 +23,6 @@ public class UmengManager : MonoBehaviour {
         {
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
         }
-        isPause = !isPause;
     }
 
     void OnApplicationQuit()
