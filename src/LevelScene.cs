@@ -263,6 +263,7 @@ public static class LevelScene
 		UI_VideoRewardsUI video = SceneBuilder.Add<UI_VideoRewardsUI>(ui, "UI_VideoRewardsUI");
 		video.tweenPosition = SceneBuilder.Tween<TweenPosition>(video.gameObject);
 		video.background = SceneBuilder.Backdrop(Texture(video.gameObject, "background", "VideoBackground", 0, 0).gameObject);
+		video.background.SetActive(false);
 		video.timeLabel = Label(video.gameObject, "timeLabel", null, 0, 300);
 		video.defulUI = SceneBuilder.Child(video.gameObject, "defulUI");
 		Label(video.defulUI, "DefulLabel", "OUT OF ENERGY", 0, 150);

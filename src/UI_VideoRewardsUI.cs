@@ -97,8 +97,9 @@ public class UI_VideoRewardsUI : MonoBehaviour {
         inter.tweenPosition.to = inter.hidePosition;
         inter.tweenPosition.ResetToPlay();
 
+        if (inter.background.activeSelf)
+            AudionManger.inter.Play("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
         inter.background.SetActive(false);
-        AudionManger.inter.Play("PUZZLE_Success_Guitar_1_Fast_Three_Note_Climb_Dry_stereo");
     }
 
     private void HandleShowResult(ShowResult result) {
