@@ -744,7 +744,8 @@ public class GameManger : MonoBehaviour {
 		#region gaming节点
 		case GameStatus.Gaming:{
 			//在gaming节点，操作交换格子
-			Gaming();
+			if(gamingData.getGameStep > 0)
+				Gaming();
 
 			bool moveContinueGaming = false;
 			//是否满足了游戏通关需求
@@ -1467,7 +1468,7 @@ public class GameManger : MonoBehaviour {
 					}
 					for(int a = 0; a < defulRangeLattices.Count; a ++)
 					{
-						StartCoroutine(LatticePop(defulRangeLattices[a], true, null, GamePopType.DefulPop));
+						StartCoroutine(LatticePop(defulRangeLattices[a], true, null, GamePopType.Bomb));
 					}
 					onGameScoreChange(3000);
 					onShowGameScoreHUD(3000, GetLatticeLocalPosition(curTouchLattice));
@@ -2771,6 +2772,7 @@ public class GameManger : MonoBehaviour {
 	}
 	IEnumerator DoReplacedItem()
 	{
+		int handledCount = replacedItemsSpecialEvents.Count;
 		//替换List合并
 		List<Item.SpecialEventSetting> replacedSpecialEventDic = new List<Item.SpecialEventSetting>();
 		for(int c = 0; c < replacedItemsSpecialEvents.Count; c ++)
@@ -2851,7 +2853,7 @@ public class GameManger : MonoBehaviour {
 			}
 		}
 		SetGameStatus(GameStatus.ComputingCompose);
-		replacedItemsSpecialEvents.Clear();
+		replacedItemsSpecialEvents.RemoveRange(0, handledCount);
 		isDoReplacedItem = false;
 	}
 	/*前*/void LatticeReplacedDefulItem(Lattice thisLattice, Item defulItem)

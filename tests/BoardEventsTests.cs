@@ -21,26 +21,26 @@ public class BoardEventsTests
 	{
 		string[] s = new GameRun("{\"PlayerEnergy\":5,\"GameLevelPass1\":1}").Screens(GameRun.ToLevel(2) + "show;"
 			+ "drag 284 632 284 760;wait 4;drag 412 376 540 376;wait 4;drag 412 888 540 888;wait 4;drag 284 1016 284 1144;wait 4;"
-			+ "drag 156 888 284 888;wait 4;drag 156 632 284 632;wait 4;drag 284 632 284 760;wait 4;drag 156 632 284 632;wait 4;show;"
-			+ "wait 2;drag 540 888 540 1016;wait 4;wait 2;show");
+			+ "drag 156 888 284 888;wait 4;drag 156 632 284 632;wait 4;drag 284 632 284 760;wait 4;drag 156 632 284 632;wait 4;"
+			+ "drag 284 760 412 760;wait 1.5;show;wait 0.5;show;wait 4;drag 284 760 412 760;wait 6;drag 284 1016 412 1016;wait 6;show");
 
 		Assert.Contains("ITNItemUI/targetLabel: label \"0/10\"", s[0]);
 		Assert.Contains("targetLabel: label \"0/8\" @ (860, 370)", s[0]);
 		Assert.Equal(new[] { "#", "#" }, GameRun.Board(s[0])[0].Skip(5));
 
-		// The eighth move kills the last crates (their replacement icons fly in) and boosts the Red pieces.
-		Assert.Contains("Replaceditem", s[1]);
+		// The eighth move boosts the Red pieces; the ninth kills the last crate, and the replacement icons fly in.
 		Assert.Contains("targetLabel: label \"0\" @ (540, 1530)", s[1]);
 		Assert.Contains("itemsRoot/getTexture: texture Crate", s[1]);
-		Assert.Contains("itemsRoot/itemNote: texture Red", s[1]);
-		Assert.Contains("ITNItemUI/targetLabel: label \"3/10\"", s[1]);
-		Assert.True(Count(s[1], "itemCountLabel: label \"X3\"") >= 5);
+		Assert.Contains("Replaceditem", s[2]);
+		Assert.Contains("itemsRoot/itemNote: texture Red", s[2]);
+		Assert.Contains("ITNItemUI/targetLabel: label \"4/10\"", s[2]);
+		Assert.True(Count(s[2], "itemCountLabel: label \"X3\"") >= 5);
 
-		// The ninth pops the eighth Blue: the hidden cells show their preset pieces and the marker goes.
-		Assert.Equal(new[] { "Y", "R" }, GameRun.Board(s[2])[0].Skip(5));
-		Assert.Equal(new[] { "R", "Y" }, GameRun.Board(s[2])[1].Skip(5));
-		Assert.DoesNotContain("/8\"", s[2]);
-		Assert.DoesNotContain("itemNote", s[2]);
+		// Two more moves pop the eighth Blue: the hidden cells show their preset pieces and the marker goes.
+		Assert.Equal(new[] { "Y", "R" }, GameRun.Board(s[3])[0].Skip(5));
+		Assert.Equal(new[] { "R", "Y" }, GameRun.Board(s[3])[1].Skip(5));
+		Assert.DoesNotContain("/8\"", s[3]);
+		Assert.DoesNotContain("itemNote", s[3]);
 	}
 
 	[Fact]
@@ -223,6 +223,29 @@ public class BoardEventsTests
 	}
 
 	[Fact]
+	public void NoSwapIsTakenAfterTheLastMoveWhileItsPiecesFly()
+	{
+		StringWriter log = Boot();
+		GameLevel level = Level(0);
+		level.passType = GameLevelPassType.PopItem;
+		level.stepCount = 1;
+		TestSetup.Set(level, "levelTargets", new List<GameLevel.LevelTarget> {
+			new GameLevel.LevelTarget { targetItem = Find("Red"), targetCount = 30, targetType = GameLevel.LevelTargetType.DieCount } });
+		Play(level);
+
+		Player.Command("drag 476 440 604 440");
+		while (GameManger.inter.gameStatus != GameStatus.Gaming)
+			Player.Frames(1);
+		Assert.NotEmpty(GameManger.gamingData.curDeathingItem);
+		// Three Reds in the top row, one swap away; no move is left for it.
+		Player.Command("drag 476 1080 604 1080");
+		Player.Command("wait 3");
+		Assert.Equal(60, GameManger.gamingData.getGameScore);
+		Assert.Equal(GameStatus.LevelLose, GameManger.inter.gameStatus);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
 	public void CratesSidePoppedByAGroupAllDieAndGiveTheirEvents()
 	{
 		StringWriter log = Boot();
@@ -273,6 +296,34 @@ public class BoardEventsTests
 	}
 
 	[Fact]
+	public void ACrateWhoseFlightEndsWhileCellsAreReplacedIsReplacedNext()
+	{
+		StringWriter log = Boot();
+		GameLevel level = Level(0);
+		Item crate = Find("Crate");
+		crate.life = 1;
+		level.GetLattice(1, 1).GetDefulLayer(0).layerObject = crate.gameObject;
+		level.GetLattice(5, 5).GetDefulLayer(0).layerObject = crate.gameObject;
+		Play(level);
+		List<int> reds = new List<int>();
+		GameManger.inter.onReplacedItems += (cells, item) => reds.Add(cells.Count);
+
+		Player.Command("drag 476 440 604 440");
+		Player.Command("wait 6");
+		Player.Command("drag 220 440 348 440");
+		while (GameManger.inter.gameStatus != GameStatus.Replaceditem)
+			Player.Frames(1);
+		// One frame on, the first crate's cells are being replaced when the crate at (5,5) ends its flight.
+		Player.Frames(1);
+		UI_ItemUI late = GameManger.inter.getLatticeMatrix.GetLattice(5, 5).GetLastDefulLayer().layerObject.GetComponent<UI_ItemUI>();
+		late.isDoSpecialEvent = true;
+		GameManger.inter.onItemDieEvent(late, 1);
+		Player.Command("wait 4");
+		Assert.Equal(new[] { 2, 2 }, reds);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
 	public void APieceWithNothingUnderItSwappedOntoALinePieceStillBlasts()
 	{
 		foreach (string other in new[] { "PropH", "PropBomb" })
@@ -290,6 +341,23 @@ public class BoardEventsTests
 			Assert.Equal(7, GameManger.gamingData.getGameStep);
 			Assert.Equal(GameStatus.Gaming, GameManger.inter.gameStatus);
 		}
+	}
+
+	[Fact]
+	public void TwoBombsSwappedTogetherSpareTheKey()
+	{
+		StringWriter log = Boot();
+		GameLevel level = Level(0);
+		// Bombs over the Green at (2,0) and the Red at (3,0); the Key at (2,1), in their blast.
+		level.GetLattice(2, 0).AddDefulLayer(new Lattice.LatticeLayer { layerObject = Find("PropBomb").gameObject });
+		level.GetLattice(3, 0).AddDefulLayer(new Lattice.LatticeLayer { layerObject = Find("PropBomb").gameObject });
+		level.GetLattice(2, 1).GetDefulLayer(0).layerObject = Find("Key").gameObject;
+		Play(level);
+
+		Player.Command("drag 604 440 476 440");
+		Player.Command("wait 5");
+		Assert.Equal(0, GameManger.gamingData.GetItemDieCount(Find("Key")));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]
