@@ -204,18 +204,23 @@ public class BoardEventsTests
 		Player.Command("wait 6");
 	}
 
-	[Fact]
-	public void TheLastMoveThatMeetsTheGoalWinsWhileItsPiecesFly()
+	// Level 1 with one move, to pop this many Reds; the move swaps three Reds into line.
+	static void PlayTheLastMove(int reds)
 	{
-		StringWriter log = Boot();
 		GameLevel level = Level(0);
 		level.passType = GameLevelPassType.PopItem;
 		level.stepCount = 1;
 		TestSetup.Set(level, "levelTargets", new List<GameLevel.LevelTarget> {
-			new GameLevel.LevelTarget { targetItem = Find("Red"), targetCount = 3, targetType = GameLevel.LevelTargetType.DieCount } });
+			new GameLevel.LevelTarget { targetItem = Find("Red"), targetCount = reds, targetType = GameLevel.LevelTargetType.DieCount } });
 		Play(level);
-
 		Player.Command("drag 476 440 604 440");
+	}
+
+	[Fact]
+	public void TheLastMoveThatMeetsTheGoalWinsWhileItsPiecesFly()
+	{
+		StringWriter log = Boot();
+		PlayTheLastMove(3);
 		Player.Command("wait 3");
 		Assert.Equal("3/3", GameManger.gamingData.GetTargetItemString(0));
 		Assert.NotEqual(GameStatus.LevelLose, GameManger.inter.gameStatus);
@@ -226,14 +231,7 @@ public class BoardEventsTests
 	public void NoSwapIsTakenAfterTheLastMoveWhileItsPiecesFly()
 	{
 		StringWriter log = Boot();
-		GameLevel level = Level(0);
-		level.passType = GameLevelPassType.PopItem;
-		level.stepCount = 1;
-		TestSetup.Set(level, "levelTargets", new List<GameLevel.LevelTarget> {
-			new GameLevel.LevelTarget { targetItem = Find("Red"), targetCount = 30, targetType = GameLevel.LevelTargetType.DieCount } });
-		Play(level);
-
-		Player.Command("drag 476 440 604 440");
+		PlayTheLastMove(30);
 		while (GameManger.inter.gameStatus != GameStatus.Gaming)
 			Player.Frames(1);
 		Assert.NotEmpty(GameManger.gamingData.curDeathingItem);
