@@ -1306,6 +1306,7 @@ public class GameManger : MonoBehaviour {
 				Lattice.LatticeLayer curTouchDefulLayer = GetDefulItemUILayerFromLattice(curTouchLattice);
 				UI_ItemUI curSelectDefulItemUI = curSelectDefulLayer == null ? null : curSelectDefulLayer.layerObject.GetComponent<UI_ItemUI>();
 				UI_ItemUI curTouchDefulItemUI = curTouchDefulLayer == null ? null: curTouchDefulLayer.layerObject.GetComponent<UI_ItemUI>();
+				Item curTouchDefulItem = curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item;
 				
 				Lattice.LatticeLayer curSelectPopPropsLayer = GetPropsLayerFromLattice(curselectLattice);
 				Lattice.LatticeLayer curTouchPopPropsLayer = GetPropsLayerFromLattice(curTouchLattice);
@@ -1334,7 +1335,7 @@ public class GameManger : MonoBehaviour {
 							newPopLayer.layerObject.transform.localPosition = popPosition;
 							curTouchLattice.AddDefulLayer(newPopLayer);
 							yield return StartCoroutine(LatticePop(curTouchLattice, true, 
-							                                       curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item,
+							                                       curTouchDefulItem,
 							                                       GamePopType.DefulPop));
 						}
 						havePopPropsCompose = true;
@@ -1420,7 +1421,7 @@ public class GameManger : MonoBehaviour {
 						curTouchItemUI.effectSize = new Vector2(2, 3);
 
 					yield return StartCoroutine(LatticePop(curTouchLattice, true, 
-					                                       curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item,
+					                                       curTouchDefulItem,
 					                                       GamePopType.DefulPop));
 
 					List<Lattice> havePropLattice = new List<Lattice>();
@@ -1429,7 +1430,7 @@ public class GameManger : MonoBehaviour {
 						Lattice thisToPopLattice = toPopLattices[a];
 						if(GetPropsLayerFromLattice(thisToPopLattice) == null)
 						{
-							StartCoroutine(LatticePop(thisToPopLattice, false, curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item, GamePopType.HorizontalPop));
+							StartCoroutine(LatticePop(thisToPopLattice, false, curTouchDefulItem, GamePopType.HorizontalPop));
 						}
 						else
 						{
@@ -1438,7 +1439,7 @@ public class GameManger : MonoBehaviour {
 					}
 					for(int p = 0; p < havePropLattice.Count; p ++)
 					{
-						yield return StartCoroutine(LatticePop(havePropLattice[p], false, curTouchDefulItemUI == null ? null : curTouchDefulItemUI.item, GamePopType.HorizontalPop));
+						yield return StartCoroutine(LatticePop(havePropLattice[p], false, curTouchDefulItem, GamePopType.HorizontalPop));
 					}
 					
 					havePopPropsCompose = true;
