@@ -40,7 +40,7 @@ public class ADManger : MonoBehaviour
     public bool bannerIsShow   
     {
         get {
-            return banner1.IsOnScreen;
+            return banner1 != null && banner1.IsOnScreen;
         }
     }
 
@@ -49,7 +49,7 @@ public class ADManger : MonoBehaviour
         get
         {
             string platformAdmobBannerId = string.Empty;
-            platformAdmobBannerId = androidBanner;
+            platformAdmobBannerId = Application.platform == RuntimePlatform.IPhonePlayer ? iosBanner : androidBanner;
             return platformAdmobBannerId;
         }
     }
@@ -108,7 +108,7 @@ public class ADManger : MonoBehaviour
 
         if (banner1 == null)
         {
-            banner1 = GoogleMobileAd.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.BANNER);
+            Init();
         }
 
     }
