@@ -23,8 +23,9 @@ public class TestGUI : MonoBehaviour {
 		bool stopDo = false;
 		for(int i = 0; i < 2; i++){
 			print("B" + i);
+			int n = i;
 			Loom.QueueOnMainThread(() =>{
-				print("C" + i);
+				print("C" + n);
 				stopDo = true;
 			});
 

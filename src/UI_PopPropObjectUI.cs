@@ -19,6 +19,7 @@ public class UI_PopPropObjectUI : MonoBehaviour
         propsData = setData;
 
         propIcon.mainTexture = propsData.propsIcon;
+        addButton.onClick -= AddButton_OnClick;
         addButton.onClick += AddButton_OnClick;
 
         ShowUI();
@@ -27,6 +28,7 @@ public class UI_PopPropObjectUI : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        addButton.onClick -= AddButton_OnClick;
         addButton.onClick += AddButton_OnClick;
     }
 
