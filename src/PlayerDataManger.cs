@@ -160,7 +160,7 @@ public class PlayerDataManger : MonoBehaviour
 				if (inter.energy < maxEnergy && TimeManger.inter.getLastEnergyTimeSpace > getEnergyTime) {
 						_energy += TimeManger.inter.getLastEnergyTimeSpace / getEnergyTime;
 						_energy = _energy > 5 ? 5 : _energy;
-						TimeManger.SaveGetEnergyTime ();
+						TimeManger.SaveGetEnergyTime (TimeManger.inter.getLastEnergyTimeSpace % getEnergyTime);
 						Save ();
 				}
 		}

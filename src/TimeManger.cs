@@ -26,9 +26,9 @@ public class TimeManger : MonoBehaviour
 		}
 	}
 	
-	public static void SaveGetEnergyTime ()
+	public static void SaveGetEnergyTime (int keepSeconds = 0)
 	{
-		lastGetEnergyTime = DateTime.Now;
+		lastGetEnergyTime = DateTime.Now.AddSeconds (-keepSeconds);
 		PlayerPrefs.SetString ("LastGetEnergyTime", lastGetEnergyTime.ToString ());
 	}
 

@@ -165,7 +165,7 @@ public class MapAndStartTests
 		string shown = run.PlayWithoutException(GameRun.ToMap + "show");
 
 		Assert.Contains("energyNumberLabel: label \"3\"", shown);
-		Assert.Matches("energyStatusLabel: label \"00:(30:00|29:5\\d)\"", shown);
+		Assert.Matches("energyStatusLabel: label \"00:(29:00|28:5\\d)\"", shown);
 		Assert.Equal(3, run.Pref("PlayerEnergy"));
 	}
 
