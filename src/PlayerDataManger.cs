@@ -157,10 +157,11 @@ public class PlayerDataManger : MonoBehaviour
 		// Update is called once per frame
 		void Update ()
 		{
-				if (inter.energy < maxEnergy && TimeManger.inter.getLastEnergyTimeSpace > getEnergyTime) {
-						_energy += TimeManger.inter.getLastEnergyTimeSpace / getEnergyTime;
+				int energyTimeSpace = TimeManger.inter.getLastEnergyTimeSpace;
+				if (inter.energy < maxEnergy && energyTimeSpace > getEnergyTime) {
+						_energy += energyTimeSpace / getEnergyTime;
 						_energy = _energy > 5 ? 5 : _energy;
-						TimeManger.SaveGetEnergyTime (TimeManger.inter.getLastEnergyTimeSpace % getEnergyTime);
+						TimeManger.SaveGetEnergyTime (energyTimeSpace % getEnergyTime);
 						Save ();
 				}
 		}
