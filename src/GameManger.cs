@@ -1860,7 +1860,7 @@ public class GameManger : MonoBehaviour {
 					{
 						Lattice.LatticeLayer addItemLayer = GetLatticeLayer(thisPopLatticeList.popCompose.composeItem);
 						dropingLattice.AddDefulLayer(addItemLayer);
-						addItemLayer.layerObject.transform.localPosition = new Vector3(dropingLattice.x * 128, dropingLattice.y * 128);
+						addItemLayer.layerObject.transform.localPosition = new Vector3(dropingLattice.x * itemSize, dropingLattice.y * itemSize);
 						
 						UI_ItemUI newItemUI = addItemLayer.layerObject.GetComponent<UI_ItemUI>();
 						if(newItemUI.item.haveExpandPopCompose)
@@ -2078,7 +2078,7 @@ public class GameManger : MonoBehaviour {
 												Lattice.LatticeLayer setLayer = GetLatticeLayerInGameLevel();
 												lattice.AddDefulLayer(setLayer);
 												Vector3 originalPosition = GetLatticeLocalPosition(x, y - n);
-												Vector3 spawnPosition = new Vector3(originalPosition.x, latticeMatrix.yCount * 128 + 128 * (NullConlectCount[x] - n) + (NullConlectCount[x] - n) * 128);
+												Vector3 spawnPosition = new Vector3(originalPosition.x, latticeMatrix.yCount * itemSize + itemSize * (NullConlectCount[x] - n) + (NullConlectCount[x] - n) * itemSize);
 												setLayer.layerObject.transform.localPosition = spawnPosition;
 												UI_ItemUI setLayerUI = setLayer.layerObject.GetComponent<UI_ItemUI>();
 												setLayerUI.SetPosition(spawnPosition);
