@@ -2211,7 +2211,7 @@ public class GameManger : MonoBehaviour {
 	/*前*/Lattice GetTiltTargetLattice(int x, int y)
 	{
 		Lattice targetLattice = null;
-		int dir = x * 1f / (float)latticeMatrix.xCount > 0.5f ? 1 : -1;
+		int dir = x * 1f / latticeMatrix.xCount > 0.5f ? 1 : -1;
 		targetLattice = latticeMatrix.GetLattice(x + dir, y - 1);
 		if(!Lattice.IsNull(targetLattice))
 		{
