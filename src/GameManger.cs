@@ -1913,9 +1913,9 @@ public class GameManger : MonoBehaviour {
 				{
 					for(int y = 0; y < latticeMatrix.yCount; y ++)
 					{
-						Lattice daLattice = latticeMatrix.GetLattice(x, y);
-						if(daLattice.defulLayerCount == 1 && GetDefulItemUILayerFromLattice(daLattice) != null && !lineLattices.Contains(daLattice))
-							addLattices.Add(daLattice);
+						Lattice checkLattice = latticeMatrix.GetLattice(x, y);
+						if(checkLattice.defulLayerCount == 1 && GetDefulItemUILayerFromLattice(checkLattice) != null && !lineLattices.Contains(checkLattice))
+							addLattices.Add(checkLattice);
 					}
 				}
 				addLattice = addLattices[Random.Range(0, addLattices.Count)];
@@ -2188,20 +2188,20 @@ public class GameManger : MonoBehaviour {
 	}
 	/*前*/bool CanTiltDrop(int x, int y)
 	{
-		bool isDrop = false;
+		bool targetIsFull = false;
 		Lattice thisLattice = latticeMatrix.GetLattice(x, y);
 		
 		Lattice downUpLattice = null;
 		//计算随机坡度掉落
 		//先检测第一个坡度再检测第二个坡度，第二个坡度避免走不能掉落的路线
-		int innerInClude = x;
-		int yCount = y;
+		int thisX = x;
+		int thisY = y;
 		downUpLattice = GetTiltTargetLattice(x, y);
 		if(!Lattice.IsNull(downUpLattice) && !Lattice.IsNull(thisLattice))
 		{
-			isDrop = IsFullLattice(downUpLattice);
-			bool isSpawn = InSpawnLatticeRange(downUpLattice.x, yCount - 1);
-			if(!isDrop && !isSpawn && IsFullLattice(thisLattice) && thisLattice.GetLastDefulLayer().layerObject.GetComponent<UI_ItemUI>().isDrop)
+			targetIsFull = IsFullLattice(downUpLattice);
+			bool isSpawn = InSpawnLatticeRange(downUpLattice.x, thisY - 1);
+			if(!targetIsFull && !isSpawn && IsFullLattice(thisLattice) && thisLattice.GetLastDefulLayer().layerObject.GetComponent<UI_ItemUI>().isDrop)
 			{
 				return true;
 			}
@@ -2300,11 +2300,11 @@ public class GameManger : MonoBehaviour {
 					#region 旋涡
 					if(IsSpecialTriggerLattice(thisLattice))
 					{
-						Lattice.LatticeLayer thisDefulLattice = GetDefulItemUILayerFromLattice(thisLattice);
+						Lattice.LatticeLayer thisDefulLayer = GetDefulItemUILayerFromLattice(thisLattice);
 						Item sameItem = null;
-						if(thisDefulLattice != null)
+						if(thisDefulLayer != null)
 						{
-							sameItem = thisDefulLattice.layerObject.GetComponent<UI_ItemUI>().item;
+							sameItem = thisDefulLayer.layerObject.GetComponent<UI_ItemUI>().item;
 						}
 						yield return StartCoroutine(LatticePop(thisLattice, true, sameItem, GamePopType.SpecialTriggerPop));
 						haveDropProps = true;
@@ -2456,16 +2456,16 @@ public class GameManger : MonoBehaviour {
 					
 					if(countInfo.getItemSort > 1)
 					{
-						bool isTrue = true;
+						bool noSingleItem = true;
 						
 						for(int c = 0; c < countInfo.getItemSort; c ++)
 						{
 							if(countInfo.count[c] == 1)
 							{
-								isTrue = false;
+								noSingleItem = false;
 							}
 						}
-						if(isTrue)
+						if(noSingleItem)
 							return null;
 					}
 				}
@@ -2516,8 +2516,8 @@ public class GameManger : MonoBehaviour {
 						{
 							for(int j = 0; j < thisComposeMatrix.yCount; j ++)
 							{
-								Lattice thisGunerLattice = thisComposeMatrix.GetLattice(i, j);
-								if(thisGunerLattice == breakLattice)
+								Lattice thisComposeLattice = thisComposeMatrix.GetLattice(i, j);
+								if(thisComposeLattice == breakLattice)
 								{
 									localBreakXPos = i;
 									localBreakYPos = j;
@@ -3061,14 +3061,14 @@ public class GameManger : MonoBehaviour {
 					if(IsSideLattice(lastLattice, inLattice, false))
 					{
 						bool isALineDefulItem = false;
-						Lattice.LatticeLayer setLattctSetLayer = GetDefulItemUILayerFromLattice(inLattice);
-						Lattice.LatticeLayer addLinelattSetLayer = GetDefulItemUILayerFromLattice(lastLattice);
+						Lattice.LatticeLayer inDefulLayer = GetDefulItemUILayerFromLattice(inLattice);
+						Lattice.LatticeLayer lastDefulLayer = GetDefulItemUILayerFromLattice(lastLattice);
 						if(IsCanLineLattice(inLattice))
 						{
-							if(setLattctSetLayer != null && addLinelattSetLayer != null)
+							if(inDefulLayer != null && lastDefulLayer != null)
 							{
-								if(setLattctSetLayer.layerObject.GetComponent<UI_ItemUI>().item ==
-								   addLinelattSetLayer.layerObject.GetComponent<UI_ItemUI>().item)
+								if(inDefulLayer.layerObject.GetComponent<UI_ItemUI>().item ==
+								   lastDefulLayer.layerObject.GetComponent<UI_ItemUI>().item)
 								{
 									isALineDefulItem = true;
 								}
@@ -3090,21 +3090,21 @@ public class GameManger : MonoBehaviour {
 				{
 					//消除交点的所有高亮物品
 					int inLatticeLinesIndex = 0;
-					bool setTrue = false;
-					for(int timeCount = 0; timeCount < lineLattices.Count; timeCount ++)
+					bool passedInLattice = false;
+					for(int i = 0; i < lineLattices.Count; i ++)
 					{
-						Lattice thisUnLightLattice = lineLattices[timeCount];
-						if(!setTrue)
+						Lattice thisUnLightLattice = lineLattices[i];
+						if(!passedInLattice)
 						{
 						}
 						else
 						{
-							SetLatticeItemStatus(lineLattices[timeCount], ItemGaingType.CancelSelect);
+							SetLatticeItemStatus(lineLattices[i], ItemGaingType.CancelSelect);
 						}
 						if(thisUnLightLattice == inLattice)
 						{
-							inLatticeLinesIndex = timeCount;
-							setTrue = true;
+							inLatticeLinesIndex = i;
+							passedInLattice = true;
 						}
 					}
 					lineLattices.RemoveRange(inLatticeLinesIndex + 1, lineLattices.Count - inLatticeLinesIndex - 1);
