@@ -3584,7 +3584,7 @@ public class GameManger : MonoBehaviour {
 					defulLattices.Add(thisLattice);
 			}
 		}
-		int sort = Mathf.FloorToInt(defulLattices.Count / 4f);
+		int quarterSize = Mathf.FloorToInt(defulLattices.Count / 4f);
 		List<Lattice> thisBomb = new List<Lattice>();
 		for(int a = 0; a < 4; a ++)
 		{
@@ -3594,23 +3594,23 @@ public class GameManger : MonoBehaviour {
 					PopPropsType.HightScoreBomb, 
 				   	PopPropsType.HorizontalPop, 
 					PopPropsType.VerticalPop};
-				int thisLC = Random.Range(a * sort, a * sort + sort);
+				int thisLC = Random.Range(a * quarterSize, a * quarterSize + quarterSize);
 				Lattice thisAddLattice = defulLattices[thisLC];
-				Lattice.LatticeLayer defulLattice = GetDefulItemUILayerFromLattice(thisAddLattice);
+				Lattice.LatticeLayer defulLayer = GetDefulItemUILayerFromLattice(thisAddLattice);
 				//移动物品到右下角
 				Vector3 linePos = itemRoot.transform.TransformPoint(GetLatticeLocalPosition(thisAddLattice));
 				FllowLineParticles.inter.Spawn(gamingData.stepUITransform.position + 
 				                               Vector3.up * 0.15f + Vector3.left * 0.1f, linePos);
 				yield return new WaitForSeconds(0.4f);
 				Item addItem = itemManger.GetItem(addPropsType[Random.Range(0, addPropsType.Length)]);
-				Lattice.LatticeLayer hightScoreBomb = GetLatticeLayer(addItem);
-				thisAddLattice.AddDefulLayer(hightScoreBomb);
-				hightScoreBomb.layerObject.transform.localPosition = GetLatticeLocalPosition(thisAddLattice.x, thisAddLattice.y);
-				hightScoreBomb.layerObject.GetComponent<UI_ItemUI>().isPropsCanPop = false;
-				if(addItem.haveExpandPopCompose && defulLattice != null)
+				Lattice.LatticeLayer addLayer = GetLatticeLayer(addItem);
+				thisAddLattice.AddDefulLayer(addLayer);
+				addLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisAddLattice.x, thisAddLattice.y);
+				addLayer.layerObject.GetComponent<UI_ItemUI>().isPropsCanPop = false;
+				if(addItem.haveExpandPopCompose && defulLayer != null)
 				{
-					hightScoreBomb.layerObject.GetComponent<UI_ItemUI>().SetAssignExpandPopComposeItem(
-						defulLattice.layerObject.GetComponent<UI_ItemUI>().item);
+					addLayer.layerObject.GetComponent<UI_ItemUI>().SetAssignExpandPopComposeItem(
+						defulLayer.layerObject.GetComponent<UI_ItemUI>().item);
 				}
 				SetLatticeItemStatus(thisAddLattice, ItemGaingType.Spawn);
 				
