@@ -4238,8 +4238,7 @@ public class GameManger : MonoBehaviour {
 	/*前*/public Vector3 GetLatticeLocalPosition(int x, int y)
 	{
 		
-		Vector3 postVec = new Vector3(x * itemSize, y * itemSize, 0);
-		return postVec;
+		return new Vector3(x * itemSize, y * itemSize, 0);
 	}
 	/*前*/public Vector3 GetLatticeLocalPosition(int x, int y, int width, int height)
 	{
