@@ -371,8 +371,8 @@ public class UI_ItemUI : MonoBehaviour
 
         uiTexture.mainTexture = setItem.GetItemLevelTexture(itemLevel);
         uiTexture.depth = setItem.depth;
-        uiTexture.width = (int)setItem.width;
-        uiTexture.height = (int)setItem.height;
+        uiTexture.width = setItem.width;
+        uiTexture.height = setItem.height;
         uiTexture.color = Color.white;
         uiTexture.transform.localPosition = Vector3.zero;
         uiTexture.transform.localScale = Vector3.one;

@@ -29,14 +29,14 @@ public class UI_Item_Alpha : MonoBehaviour {
 		for( int i=0; i<labels.Length; i++)
 		{
 			UILabel label = labels[i];
-			if( label.color.a != (float)0 )	
+			if( label.color.a != 0 )	
 			label.color = new Color( label.color.r , label.color.g , label.color.b , alpha);
 		}
 		
 		for( int i=0; i<textures.Length; i++)
 		{
 			UITexture texture = textures[i];
-			if( texture.color.a != (float)0 )	
+			if( texture.color.a != 0 )	
 			texture.color = new Color( texture.color.r , texture.color.g , texture.color.b , alpha);
 		}
 
@@ -44,7 +44,7 @@ public class UI_Item_Alpha : MonoBehaviour {
 		{
 			UISprite sprite = sprites[i];
 			
-			if( sprite.color.a != (float)0 )
+			if( sprite.color.a != 0 )
 			sprite.color = new Color( sprite.color.r , sprite.color.g , sprite.color.b , alpha);
 		}		
 	}
