@@ -706,8 +706,8 @@ public class UI_ItemUI : MonoBehaviour
 		if(needMove) {
             tweenPosition.from = movePos[0];
             tweenPosition.to = movePos[1];
-            float time = Vector3.Distance(tweenPosition.from, tweenPosition.to);
-            tweenPosition.duration = time / moveSpeed;
+            float distance = Vector3.Distance(tweenPosition.from, tweenPosition.to);
+            tweenPosition.duration = distance / moveSpeed;
             tweenPosition.ResetToBeginning();
 			tweenPosition.Play();
 		}
