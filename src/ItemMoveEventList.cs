@@ -13,9 +13,7 @@ public class ItemMoveEventList : MonoBehaviour {
 		
 		GameObject moveEventHostObj = new GameObject();
 		
-		ItemMoveEventList moveEventList = moveEventHostObj.AddComponent< ItemMoveEventList >();
-
-		return moveEventList;
+		return moveEventHostObj.AddComponent< ItemMoveEventList >();
 	}
 	
 	
