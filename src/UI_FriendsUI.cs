@@ -198,24 +198,24 @@ public class UI_FriendsUI : MonoBehaviour {
             }
 
             UnityEngine.Debug.Log("Original Facebook Responce: " + result.RawData);
-            ddddff = "Original Facebook Responce: " + result.RawData;
+            requestMessage = "Original Facebook Responce: " + result.RawData;
         }
         else
         {
             UnityEngine.Debug.Log("App request has failed");
-            ddddff = "App request has failed" + result.Error;
+            requestMessage = "App request has failed" + result.Error;
         }
 
         if (result.IsFailed)
         {
-            ddddff = result.Error;
+            requestMessage = result.Error;
         }
 
         // Unsubscribes from the static event once the first result arrives.
         SPFacebook.OnAppRequestCompleteAction -= OnAppRequestCompleteAction;
     }
 
-    private string ddddff = "Null";
+    private string requestMessage = "Null";
 
     void closeButton_OnClick(GameObject go)
     {
