@@ -149,8 +149,8 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		{
 			// Icons within 2000 units of the panel's clip offset stay active and all others are
 			// hidden. Distance is never negative.
-			float distSq  = Vector3.Distance(gameIcon.transform.localPosition, uiPanel.clipOffset);
-			if(Mathf.Abs(distSq) < 2000f )
+			float distance  = Vector3.Distance(gameIcon.transform.localPosition, uiPanel.clipOffset);
+			if(Mathf.Abs(distance) < 2000f )
 			{
 				gameIcon.gameObject.SetActive(true);
 			}else
@@ -303,7 +303,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 	/// <param name="go">Go.</param>
 	void levelIcon_OnClick(GameObject go)
 	{
-		UI_GameLevelIcon currvel = go.GetComponent<UI_GameLevelIcon>();
+		UI_GameLevelIcon clickedIcon = go.GetComponent<UI_GameLevelIcon>();
 		// In the editor, any level opens its target screen whether passed or not.
 		if(Application.isEditor)
 		{
@@ -311,7 +311,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 			return;
 		}
 
-		if(currvel.getGameLevel.isPass)	//如果解锁了，就展示关卡目标界面；
+		if(clickedIcon.getGameLevel.isPass)	//如果解锁了，就展示关卡目标界面；
 		{
 			UI_GameLevelTargetUI.Show(go.GetComponent<UI_GameLevelIcon>().getGameLevel);
 		}
