@@ -25,8 +25,8 @@ public class UI_GameLevelTargetUI : MonoBehaviour {
 
 	public List<TweenScale> targetIconTweenScales = new List<TweenScale> ();
 
-	private float showPosition = 1f;
-	private float hidePosition;
+	private float showAlpha = 1f;
+	private float hideAlpha;
 
 	private GameLevel showLevel;
 
@@ -88,8 +88,8 @@ public class UI_GameLevelTargetUI : MonoBehaviour {
 	public static void Show (GameLevel level)
 	{
 
-		inter.tweenPosition.from = inter.hidePosition;
-		inter.tweenPosition.to = inter.showPosition;
+		inter.tweenPosition.from = inter.hideAlpha;
+		inter.tweenPosition.to = inter.showAlpha;
 		inter.tweenPosition.ResetToPlay ();
 
 		inter.background.SetActive (true);
@@ -212,8 +212,8 @@ public class UI_GameLevelTargetUI : MonoBehaviour {
 
 	public static void Hide ()
 	{
-		inter.tweenPosition.from = inter.showPosition;
-		inter.tweenPosition.to = inter.hidePosition;
+		inter.tweenPosition.from = inter.showAlpha;
+		inter.tweenPosition.to = inter.hideAlpha;
 		inter.tweenPosition.ResetToPlay ();
 		for (int i = 0; i < inter.targetIconTweenScales.Count; i++) {
 			inter.targetIconTweenScales [i].gameObject.SetActive (false);
