@@ -258,8 +258,7 @@ public class UI_StoreUI : MonoBehaviour
         }
         else
         {
-            var u = NGUITools.AddChild(goodsUIGrid.gameObject, goodsObjectUI.gameObject);
-            thisUI = u.GetComponent<UI_StoreUI_GoodsObjectUI>();
+            thisUI = NGUITools.AddChild(goodsUIGrid.gameObject, goodsObjectUI.gameObject).GetComponent<UI_StoreUI_GoodsObjectUI>();
             thisUI.payButton.GetComponent<UIEventListener>().onClick += BuyButton_OnClick;
         }
 
