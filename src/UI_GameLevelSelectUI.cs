@@ -125,13 +125,13 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		goldLabel.text = PlayerDataManger.inter.gold.ToString();
 		diamondLabel.text = PlayerDataManger.inter.diamond.ToString();
 		//能量时间；
-		if(PlayerDataManger.inter.energy >= 5)
+		if(PlayerDataManger.inter.energy >= PlayerDataManger.maxEnergy)
 		{
 			energyStatusLabel.text = "FULL";
 		}else{
 			// Countdown is 1800 minus the elapsed value. For example, 600 elapsed shows 1200. Five
 			// or more energy shows FULL instead.
-			energyStatusLabel.text = Cyvotor_GameTool.TimeString(1800 -TimeManger.inter.getLastEnergyTimeSpace);
+			energyStatusLabel.text = Cyvotor_GameTool.TimeString(PlayerDataManger.getEnergyTime -TimeManger.inter.getLastEnergyTimeSpace);
 		}
 	}
 

@@ -35,7 +35,7 @@ public class UI_VideoRewardsUI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Countdown is 1800 minus getLastEnergyTimeSpace, e.g. 600 elapsed leaves 1200.
-        this.timeLabel.text = Cyvotor_GameTool.TimeString(1800 - TimeManger.inter.getLastEnergyTimeSpace);
+        this.timeLabel.text = Cyvotor_GameTool.TimeString(PlayerDataManger.getEnergyTime - TimeManger.inter.getLastEnergyTimeSpace);
 
         // The added-energy message stays about 1.4 seconds, then the panel closes; clearing the
         // flag stops Hide from firing every frame.
