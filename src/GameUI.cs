@@ -389,7 +389,7 @@ public class GameUI : MonoBehaviour {
                 // next item drop.
                 isShowHideMap = true;
 
-                Ti = Time.time;
+                showHideMapTime = Time.time;
 
                 break;
             case GameStatus.DropItem:
@@ -413,5 +413,5 @@ public class GameUI : MonoBehaviour {
     private bool isStarted = false;
 
     private bool isShowHideMap = false;
-    private float Ti;
+    private float showHideMapTime;
 }
