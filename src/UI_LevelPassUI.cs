@@ -63,9 +63,9 @@ public class UI_LevelPassUI : MonoBehaviour {
 		AudionManger.inter.StopMusice();
 		AudionManger.inter.Play("levelpass");
 		
-		int curLevelScore=GameManger.gamingData.getCurLevelStar;
+		int curLevelStar=GameManger.gamingData.getCurLevelStar;
 		for (int i=0; i<inter.stars.Length; i++) {
-			if(i<curLevelScore)
+			if(i<curLevelStar)
 			{
 				if(i>0)
 					inter.stars[i-1].GetComponent<TweenScale>().AddOnFinished(inter.stars[i].GetComponent<TweenScale>().ResetToPlay);
