@@ -42,9 +42,9 @@ public class FllowLineParticles : MonoBehaviour
                 {
                     MoveNote note = showFllowParticles.moveNotes[j];
                     Vector3 notePosition = note.note.transform.position;
-                    Vector3 fromPosition = note.targetPosition;
+                    Vector3 targetPosition = note.targetPosition;
 
-                    if (notePosition == fromPosition)
+                    if (notePosition == targetPosition)
                     {
                         note.note.gameObject.SetActive(false);
                         HideParticle(note.note);
@@ -64,8 +64,8 @@ public class FllowLineParticles : MonoBehaviour
 
                 if (showFllowParticles.moveNotes.Count <= 0)
                 {
-                    float timeFl = Time.time - showFllowParticles.noteTime;
-                    if (timeFl >= showFllowParticles.waitTime)
+                    float waitedTime = Time.time - showFllowParticles.noteTime;
+                    if (waitedTime >= showFllowParticles.waitTime)
                     {
                         showFllowParticles.isOver = true;
                         showFllowParticlesList.RemoveAt(i);
@@ -75,7 +75,7 @@ public class FllowLineParticles : MonoBehaviour
         }
     }
 
-    public ShowFllowParticles Spawn(Vector3 spawnPosition, Vector3 targetVectors)
+    public ShowFllowParticles Spawn(Vector3 spawnPosition, Vector3 targetPosition)
     {
         List<MoveNote> notes = new List<MoveNote>();
 
@@ -102,7 +102,7 @@ public class FllowLineParticles : MonoBehaviour
         moveNote.note = spawnTransform;
 
 
-        moveNote.targetPosition = targetVectors;
+        moveNote.targetPosition = targetPosition;
         moveNote.pointPosition = spawnPosition;
 
 
