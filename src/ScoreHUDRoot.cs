@@ -54,8 +54,7 @@ public class ScoreHUDRoot : MonoBehaviour
 						}
 				}
 				if (ret == null) {
-						var Temp = NGUITools.AddChild (gameObject, scoreLabel.gameObject);
-						ret = Temp.GetComponent<UILabel> ();
+						ret = NGUITools.AddChild (gameObject, scoreLabel.gameObject).GetComponent<UILabel> ();
 				}
 				ret.text = showText;
 				ret.GetComponent<TweenScale> ().ResetToPlay ();
