@@ -26,8 +26,7 @@ public class UI_Solv_LetterUI : MonoBehaviour
         {
             letterObjectUIs[i].GetComponent<UIEventListener>().onClick += LetterButton_OnClick;
 
-            var u = letterObjectUIs[i].GetComponent<UI_Solv_Letter_LetterObjectUI>();
-            u.SetLetter(letters[i]);
+            letterObjectUIs[i].GetComponent<UI_Solv_Letter_LetterObjectUI>().SetLetter(letters[i]);
         }
 
         Hide();
