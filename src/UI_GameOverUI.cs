@@ -60,11 +60,11 @@ public class UI_GameOverUI : MonoBehaviour {
 	void Update ()
 	{
 		energyCountLabel.text = PlayerDataManger.inter.energy.ToString ();
-		if (PlayerDataManger.inter.energy == 5) {
+		if (PlayerDataManger.inter.energy == PlayerDataManger.maxEnergy) {
 			energyLabel.text = "Full";
 		
 		} else {
-			energyLabel.text = Cyvotor_GameTool.TimeString (30 * 60 - TimeManger.inter.getLastEnergyTimeSpace);
+			energyLabel.text = Cyvotor_GameTool.TimeString (PlayerDataManger.getEnergyTime - TimeManger.inter.getLastEnergyTimeSpace);
 		}
 	}
 
