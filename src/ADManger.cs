@@ -95,12 +95,12 @@ public class ADManger : MonoBehaviour
 
         GoogleMobileAd.LoadInterstitialAd();
 
-        string platformAdvertisementsAndroidID = unityAdsIosID;
+        string platformAdvertisementsID = unityAdsIosID;
 
         if (Application.platform == RuntimePlatform.Android)
-            platformAdvertisementsAndroidID = unityAdsAndroidID;
+            platformAdvertisementsID = unityAdsAndroidID;
 
-        Advertisement.Initialize(platformAdvertisementsAndroidID);
+        Advertisement.Initialize(platformAdvertisementsID);
     }
 
     private void OnLevelWasLoaded()
