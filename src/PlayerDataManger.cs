@@ -61,8 +61,8 @@ public class PlayerDataManger : MonoBehaviour
 								_energy = 0;
 						}
 
-						if (_energy > 5) {
-								_energy = 5;
+						if (_energy > maxEnergy) {
+								_energy = maxEnergy;
 						}
 						if (changed) {
 								Save ();
@@ -160,7 +160,7 @@ public class PlayerDataManger : MonoBehaviour
 				int energyTimeSpace = TimeManger.inter.getLastEnergyTimeSpace;
 				if (inter.energy < maxEnergy && energyTimeSpace > getEnergyTime) {
 						_energy += energyTimeSpace / getEnergyTime;
-						_energy = _energy > 5 ? 5 : _energy;
+						_energy = _energy > maxEnergy ? maxEnergy : _energy;
 						TimeManger.SaveGetEnergyTime (energyTimeSpace % getEnergyTime);
 						Save ();
 				}
