@@ -240,8 +240,7 @@ public class GamingData {
 		if(inex < levelTargets.Length)
 		{
 			GameLevel.LevelTarget levelTarget = levelTargets[inex];
-			int[] re = new int[]{levelTarget.targetCount, curGameLevel.GetLevelTarget(inex).targetCount};
-			return re;
+			return new int[]{levelTarget.targetCount, curGameLevel.GetLevelTarget(inex).targetCount};
 		}
 		return new int[2];
 	}
@@ -435,8 +434,7 @@ public class GamingData {
 
 		if(allLoadItems.Count > 0)
 		{
-			GameLevel.LevelLoadItem resultLoadItem = allLoadItems[Random.Range(0, allLoadItems.Count)];
-			return resultLoadItem;
+			return allLoadItems[Random.Range(0, allLoadItems.Count)];
 		}
 		return null;
 	}
