@@ -889,9 +889,9 @@ public class GameManger : MonoBehaviour {
 		{
 			for(int y = 0; y < gameLevel.yCount; y ++)
 			{
-				Lattice thisGunnerLattice = gameLevel.GetLattice(x, y);
+				Lattice thisLevelLattice = gameLevel.GetLattice(x, y);
 				
-				latticeMatrix.GetLattice(x, y).Copy(thisGunnerLattice);
+				latticeMatrix.GetLattice(x, y).Copy(thisLevelLattice);
 				latticeMatrix.GetLattice(x, y).SetXY(x, y);
 				
 				Lattice setLattice = latticeMatrix.GetLattice(x, y);
@@ -912,8 +912,8 @@ public class GameManger : MonoBehaviour {
 					thisGround.SetColor(thisColor);
 
 					xGO.transform.localPosition = new Vector3(x * 128, y * 128);
-					thisGround.SetGround(thisGunnerLattice.isGetDropItemLattice,
-					                     thisGunnerLattice.isHide, gameLevel.getGroundSetting);
+					thisGround.SetGround(thisLevelLattice.isGetDropItemLattice,
+					                     thisLevelLattice.isHide, gameLevel.getGroundSetting);
 					
 					Lattice.LatticeLayer popGroundLayer = new Lattice.LatticeLayer();
 					popGroundLayer.layerObject = thisGround.gameObject;
@@ -961,12 +961,12 @@ public class GameManger : MonoBehaviour {
 		{
 			for(int y = 0; y < gameLevel.yCount; y ++)
 			{
-				Lattice thisGunnerLattice = gameLevel.GetLattice(x, y);
+				Lattice thisLevelLattice = gameLevel.GetLattice(x, y);
 				Lattice thisLattice = latticeMatrix.GetLattice(x, y);
 
-				if(!Lattice.IsNull(thisGunnerLattice))
+				if(!Lattice.IsNull(thisLevelLattice))
 				{
-					if(thisGunnerLattice.defulLayerCount > 0)
+					if(thisLevelLattice.defulLayerCount > 0)
 					{
 						//表示有预设物品
 						LatticeLoadLevelDataItem(thisLattice);
@@ -995,11 +995,11 @@ public class GameManger : MonoBehaviour {
 	}
 	/*前*/void LatticeLoadLevelDataItem(Lattice thisLattice)
 	{
-		Lattice gunerGetLattice = gameLevel.GetLattice(thisLattice.x, thisLattice.y);
+		Lattice levelLattice = gameLevel.GetLattice(thisLattice.x, thisLattice.y);
 		Lattice lattice = thisLattice;
-		for(int d = 0; d < gunerGetLattice.defulLayerCount; d ++)
+		for(int d = 0; d < levelLattice.defulLayerCount; d ++)
 		{
-			Lattice.LatticeLayer thisLayer = gunerGetLattice.GetDefulLayer(d);
+			Lattice.LatticeLayer thisLayer = levelLattice.GetDefulLayer(d);
 			if(thisLayer.layerObject != null)
 			{
 				Lattice.LatticeLayer newLayer = GetLatticeLayer(thisLayer.layerObject.GetComponent<Item>(), thisLayer.itemSpawnInfo);
