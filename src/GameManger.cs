@@ -1543,11 +1543,11 @@ public class GameManger : MonoBehaviour {
 						{
 							changeParitrue = changeParitrue == 0 ? 1 : 0;
 							PopPropsType thisNewPopsType = changeParitrue == 0 ? PopPropsType.VerticalPop : PopPropsType.HorizontalPop;
-							Lattice.LatticeLayer thisPopsLattice = GetLatticeLayer(itemManger.GetItem(thisNewPopsType));
-							thisPopsLattice.layerObject.transform.localPosition = GetLatticeLocalPosition(thisPropsPosLattice.x, thisPropsPosLattice.y);
-							UI_ItemUI thisPopsUI = thisPopsLattice.layerObject.GetComponent<UI_ItemUI>();
+							Lattice.LatticeLayer thisPopsLayer = GetLatticeLayer(itemManger.GetItem(thisNewPopsType));
+							thisPopsLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisPropsPosLattice.x, thisPropsPosLattice.y);
+							UI_ItemUI thisPopsUI = thisPopsLayer.layerObject.GetComponent<UI_ItemUI>();
 							thisPopsUI.isPropsCanPop = false;
-							thisPropsPosLattice.AddDefulLayer(thisPopsLattice);
+							thisPropsPosLattice.AddDefulLayer(thisPopsLayer);
 							SetLatticeItemStatus(thisPropsPosLattice, ItemGaingType.OnClick);
 						}
 					}
