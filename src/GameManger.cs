@@ -1006,7 +1006,7 @@ public class GameManger : MonoBehaviour {
 				lattice.AddDefulLayer(newLayer);
 				
 				//设置位置
-				newLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisLattice.x, thisLattice.y, (int)thisLayer.itemSpawnInfo.width, (int)thisLayer.itemSpawnInfo.high);
+				newLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisLattice.x, thisLattice.y, thisLayer.itemSpawnInfo.width, thisLayer.itemSpawnInfo.high);
 			}
 		}
 	}
