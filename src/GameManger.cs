@@ -996,14 +996,13 @@ public class GameManger : MonoBehaviour {
 	/*前*/void LatticeLoadLevelDataItem(Lattice thisLattice)
 	{
 		Lattice levelLattice = gameLevel.GetLattice(thisLattice.x, thisLattice.y);
-		Lattice lattice = thisLattice;
 		for(int d = 0; d < levelLattice.defulLayerCount; d ++)
 		{
 			Lattice.LatticeLayer thisLayer = levelLattice.GetDefulLayer(d);
 			if(thisLayer.layerObject != null)
 			{
 				Lattice.LatticeLayer newLayer = GetLatticeLayer(thisLayer.layerObject.GetComponent<Item>(), thisLayer.itemSpawnInfo);
-				lattice.AddDefulLayer(newLayer);
+				thisLattice.AddDefulLayer(newLayer);
 				
 				//设置位置
 				newLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisLattice.x, thisLattice.y, thisLayer.itemSpawnInfo.width, thisLayer.itemSpawnInfo.high);
