@@ -911,7 +911,7 @@ public class GameManger : MonoBehaviour {
 					
 					thisGround.SetColor(thisColor);
 
-					xGO.transform.localPosition = new Vector3(x * 128, y * 128);
+					xGO.transform.localPosition = new Vector3(x * itemSize, y * itemSize);
 					thisGround.SetGround(thisLevelLattice.isGetDropItemLattice,
 					                     thisLevelLattice.isHide, gameLevel.getGroundSetting);
 					
